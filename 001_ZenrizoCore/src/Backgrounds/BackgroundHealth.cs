@@ -1,0 +1,8 @@
+namespace Zenrizo.Core.Backgrounds;
+
+/// <summary>
+/// UnavailableSinceTimestamp stays zero unless an unavailable moment is recorded.
+/// </summary>
+internal readonly record struct BackgroundHealth(
+    BackgroundHealthKind Kind,
+    long UnavailableSinceTimestamp = 0);

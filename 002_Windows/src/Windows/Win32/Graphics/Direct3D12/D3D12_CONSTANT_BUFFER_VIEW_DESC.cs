@@ -1,0 +1,12 @@
+namespace Windows.Win32.Graphics.Direct3D12;
+
+[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.CsWin32", "0.3.346+88ef109726.RR")]
+internal struct D3D12_CONSTANT_BUFFER_VIEW_DESC
+{
+    /// <summary>
+    /// A GPU virtual address, not a CPU pointer.
+    /// </summary>
+    internal ulong BufferLocation;
+
+    internal uint SizeInBytes;
+}

@@ -1,0 +1,11 @@
+using System.CodeDom.Compiler;
+using Windows.Win32.Foundation;
+
+namespace Windows.Win32.Graphics.Direct3D12;
+
+[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.346+88ef109726.RR")]
+internal struct D3D12_GPU_VIRTUAL_ADDRESS_AND_STRIDE
+{
+    internal ulong StartAddress;
+    internal ulong StrideInBytes;
+}

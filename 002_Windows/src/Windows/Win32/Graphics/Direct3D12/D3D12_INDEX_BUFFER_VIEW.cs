@@ -1,0 +1,12 @@
+using System.CodeDom.Compiler;
+using Windows.Win32.Foundation;
+
+namespace Windows.Win32.Graphics.Direct3D12;
+
+[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.346+88ef109726.RR")]
+internal struct D3D12_INDEX_BUFFER_VIEW
+{
+    internal ulong BufferLocation;
+    internal uint SizeInBytes;
+    internal Windows.Win32.Graphics.Dxgi.Common.DXGI_FORMAT Format;
+}

@@ -1,0 +1,18 @@
+namespace Windows.Win32.Graphics.Direct3D12;
+
+/// <summary>
+/// Implicit values from 0, with UNKNOWN first, so a zeroed description reads as UNKNOWN.
+/// </summary>
+[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.CsWin32", "0.3.346+88ef109726.RR")]
+internal enum D3D12_RTV_DIMENSION : int
+{
+	D3D12_RTV_DIMENSION_UNKNOWN,
+	D3D12_RTV_DIMENSION_BUFFER,
+	D3D12_RTV_DIMENSION_TEXTURE1D,
+	D3D12_RTV_DIMENSION_TEXTURE1DARRAY,
+	D3D12_RTV_DIMENSION_TEXTURE2D,
+	D3D12_RTV_DIMENSION_TEXTURE2DARRAY,
+	D3D12_RTV_DIMENSION_TEXTURE2DMS,
+	D3D12_RTV_DIMENSION_TEXTURE2DMSARRAY,
+	D3D12_RTV_DIMENSION_TEXTURE3D,
+}

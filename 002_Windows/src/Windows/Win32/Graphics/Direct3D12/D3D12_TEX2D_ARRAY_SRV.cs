@@ -1,0 +1,20 @@
+namespace Windows.Win32.Graphics.Direct3D12;
+
+/// <summary>
+/// Adds PlaneSlice, which the 1D array version lacks.
+/// </summary>
+[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.CsWin32", "0.3.346+88ef109726.RR")]
+internal struct D3D12_TEX2D_ARRAY_SRV
+{
+	internal uint MostDetailedMip;
+
+	internal uint MipLevels;
+
+	internal uint FirstArraySlice;
+
+	internal uint ArraySize;
+
+	internal uint PlaneSlice;
+
+	internal float ResourceMinLODClamp;
+}
