@@ -1,0 +1,8 @@
+namespace Zenrizo.Core.Backgrounds;
+
+internal enum BackgroundHealthKind
+{
+    Healthy,
+    Degraded,
+    Error
+}

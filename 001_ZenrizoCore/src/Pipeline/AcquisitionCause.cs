@@ -1,0 +1,7 @@
+namespace Zenrizo.Core.Pipeline;
+
+/// <summary>Why the camera is being (re)acquired.</summary>
+internal enum AcquisitionCause
+{
+    None
+}

@@ -1,0 +1,8 @@
+namespace Zenrizo.Core.Pipeline;
+
+internal enum CameraOutputStatusKind
+{
+    Started,
+    Stopped,
+    Error
+}

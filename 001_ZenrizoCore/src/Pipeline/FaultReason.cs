@@ -1,0 +1,6 @@
+namespace Zenrizo.Core.Pipeline;
+
+internal enum FaultReason
+{
+    ProcessingFailed
+}

@@ -1,0 +1,9 @@
+namespace Zenrizo.Core.Pipeline;
+
+internal enum PipelineState
+{
+    Stopped,
+    Starting,
+    Running,
+    Faulted
+}

@@ -1,0 +1,7 @@
+namespace Zenrizo.Core.Pipeline;
+
+internal enum ThreadPlacementOutcome
+{
+    NotRequested,
+    PerformanceCores
+}

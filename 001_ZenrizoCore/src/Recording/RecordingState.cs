@@ -1,0 +1,11 @@
+namespace Zenrizo.Core.Recording;
+
+internal enum RecordingState
+{
+    Idle = 0,
+    Preparing,
+    Countdown,
+    Recording,
+    Paused,
+    Finalizing
+}
