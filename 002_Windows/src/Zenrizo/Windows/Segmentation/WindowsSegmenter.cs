@@ -10,8 +10,8 @@ namespace Zenrizo.Windows.Segmentation;
 /// <summary>
 /// Nhwc keeps channels innermost per pixel, while Nchw stores each channel as a separate plane.
 /// </summary>
-internal enum TensorLayout { Nhwc, Nchw }
-internal enum ChannelOrder { Rgb, Bgr }
+internal enum ModelTensorLayout { Nhwc, Nchw }
+internal enum ModelChannelOrder { Rgb, Bgr }
 /// <summary>
 /// Logits still need a sigmoid to become a mask value; Probability outputs are used directly.
 /// </summary>
