@@ -5,4 +5,8 @@ namespace Zenrizo.Core.Backgrounds;
 /// </summary>
 internal readonly record struct BackgroundHealth(
     BackgroundHealthKind Kind,
-    long UnavailableSinceTimestamp = 0);
+    long UnavailableSinceTimestamp = 0)
+{
+    /// <summary>The healthy baseline before the first report.</summary>
+    internal static BackgroundHealth Normal { get; } = new(BackgroundHealthKind.Healthy);
+}

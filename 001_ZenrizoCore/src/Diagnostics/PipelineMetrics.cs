@@ -118,7 +118,7 @@ internal sealed class PipelineMetrics
         }
         if(stage is < PipelineStage.Capture or > PipelineStage.Output or PipelineStage.AppTotal)
             throw new ArgumentOutOfRangeException(nameof(stage));
-        if(cause is < PipelineDropCause.Unspecified or > PipelineDropCause.MemoryPressure)
+        if(cause is < PipelineDropCause.Unspecified or > PipelineDropCause.CompositedPoolExhausted)
             throw new ArgumentOutOfRangeException(nameof(cause));
         lock(_gate)
             Record((EventKind)(3 + (int)stage), cause);
@@ -493,10 +493,10 @@ internal sealed class PipelineMetrics
     }
 
     private static DropCauseCounts Causes(ReadOnlySpan<long> values) =>
-        new(values[(int)PipelineDropCause.AutonomousThreadOverrun], values[(int)PipelineDropCause.QueueBackpressure],
-            values[(int)PipelineDropCause.ReplacedPendingFrame], values[(int)PipelineDropCause.PruneBeforeCompose],
-            values[(int)PipelineDropCause.NoNewerFrame], values[(int)PipelineDropCause.CancelledPendingFrame],
-            values[(int)PipelineDropCause.MemoryPressure]);
+        new(values[(int)PipelineDropCause.CaptureDecimated], values[(int)PipelineDropCause.CapturePoolExhausted],
+            values[(int)PipelineDropCause.CaptureFramingFailed], values[(int)PipelineDropCause.SegmentInputDisplaced],
+            values[(int)PipelineDropCause.ComposeInputDisplaced], values[(int)PipelineDropCause.MaskPoolExhausted],
+            values[(int)PipelineDropCause.CompositedPoolExhausted]);
 
     /// <summary>Kinds are compact and never retain frame/image references.</summary>
     private enum EventKind
