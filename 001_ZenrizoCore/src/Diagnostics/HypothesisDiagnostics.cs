@@ -41,7 +41,7 @@ internal sealed record OperatingBenchmarkContext(
     int BlurStrength,
     ScalingMode Scaling,
     bool OutputMirror,
-    FramingCrop? Crop,
+    SettingsRectangle? Crop,
     int Brightness,
     int Contrast,
     bool VideoLoop,

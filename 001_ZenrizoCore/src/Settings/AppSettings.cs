@@ -6,7 +6,7 @@ namespace Zenrizo.Core.Settings;
 /// </summary>
 internal sealed record class AppSettings
 {
-    public int SchemaVersion { get; set; } = AppSettingsValidator.CurrentSchemaVersion;
+    public int SchemaVersion { get; set; } = SettingsValidator.CurrentSchemaVersion;
 
     public CameraSettings Camera { get; set; } = new();
 
