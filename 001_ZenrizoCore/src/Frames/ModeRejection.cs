@@ -32,4 +32,34 @@ internal enum ModeRejectionCode
 
     /// <summary>Sample format attributes failed validation; no pixel was captured.</summary>
     InvalidFormatAttributes,
+
+    /// <summary>Width or height is not positive, or a layout is not a validated positive one.</summary>
+    InvalidDimensions,
+
+    /// <summary>The frame-rate numerator or denominator is not positive.</summary>
+    InvalidRate,
+
+    /// <summary>A stride or payload exceeds the Int32 or managed array range.</summary>
+    GeometryOverflow,
+
+    /// <summary>The pixel format is not a defined ModePixelFormat.</summary>
+    UnsupportedPixelFormat,
+
+    /// <summary>The pixel format needs an even width (YUY2).</summary>
+    EvenWidthRequired,
+
+    /// <summary>The pixel format needs even width and height (NV12, I420).</summary>
+    EvenDimensionsRequired,
+
+    /// <summary>A derived value does not fit its native metadata field.</summary>
+    MetadataOverflow,
+
+    /// <summary>The camera advertises no capture tuples.</summary>
+    NoAdvertisedModes,
+
+    /// <summary>Output width and height differ from the capture tuple's.</summary>
+    GeometryMismatch,
+
+    /// <summary>The output rate is higher than the capture tuple's rate.</summary>
+    OutputRateExceedsCapture,
 }

@@ -39,7 +39,7 @@ internal sealed record OperatingMode
         // Record equality compares width, height, rate and subtype as one tuple.
         if (!catalog.Modes.Contains(capture))
         {
-            rejection = new ModeRejection(ModeRejectionCode.CaptureTupleNotAdvertised, "The exact capture geometry, rate and subtype are not advertised by this camera.");
+            rejection = new ModeRejection(ModeRejectionCode.Unadvertised, "The exact capture geometry, rate and subtype are not advertised by this camera.");
             return false;
         }
         if (capture.Width != output.Width || capture.Height != output.Height)

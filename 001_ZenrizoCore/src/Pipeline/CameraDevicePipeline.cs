@@ -1,6 +1,5 @@
 using Zenrizo.Core;
 using Zenrizo.Core.Backgrounds;
-using Zenrizo.Core.Capture;
 using Zenrizo.Core.Diagnostics;
 using Zenrizo.Core.Frames;
 using Zenrizo.Core.Recording;

@@ -1,4 +1,3 @@
-using Zenrizo.Core.Capture;
 using Zenrizo.Core.Diagnostics;
 using Zenrizo.Core.Frames;
 

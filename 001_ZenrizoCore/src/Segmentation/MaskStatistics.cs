@@ -9,7 +9,7 @@ internal readonly record struct MaskStatistics(double CoverageRatio, double Moti
 /// Wraps a pipeline error so the exception message comes from the error's own text while keeping
 /// the error value for callers.
 /// </summary>
-internal sealed class SegmentationException(ZenrizoError error) : Exception(error.ToString())
+internal sealed class SegmentationException(ZenrizoError error, Exception? inner = null) : Exception(error.ToString(), inner)
 {
     internal ZenrizoError Error { get; } = error;
 }

@@ -1,4 +1,5 @@
 using System.Buffers.Binary;
+using Zenrizo.Core.Frames;
 
 namespace Zenrizo.Core.Transport;
 

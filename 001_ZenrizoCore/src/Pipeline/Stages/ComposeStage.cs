@@ -51,7 +51,7 @@ internal sealed class ComposeStage
         var profile = context.Options.CaptureRequest.PreferredProfile;
         // The two common 30 fps profiles use a shared cached placeholder; other profiles get one
         // from the generator's own cache.
-        placeholder = profile is OutputProfile.Profile720p30 or OutputProfile.Profile1080p30
+        placeholder = profile == OutputProfile.Profile720p30 || profile == OutputProfile.Profile1080p30
             ? placeholders.GetCached(profile)
             : PlaceholderGenerator.CreateCached(profile);
     }

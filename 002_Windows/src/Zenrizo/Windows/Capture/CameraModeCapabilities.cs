@@ -81,8 +81,8 @@ internal static class CameraModeCapabilities {
         // Unrecognised subtypes skip the layout check and are still accepted with their raw
         // subtype string.
         ModePixelFormat? format32 = format.Subtype.ToUpperInvariant() switch {
-            "YUY2" => ModePixelFormat.YUY2,
-            "NV12" => ModePixelFormat.NV12,
+            "YUY2" => ModePixelFormat.Yuy2,
+            "NV12" => ModePixelFormat.Nv12,
             "I420" or "IYUV" => ModePixelFormat.I420,
             _ => null
         };

@@ -79,9 +79,8 @@ internal sealed class OnnxSegmenter(
                 model.OutputWidth,
                 model.OutputHeight,
                 width,
-                height,
-                quantizeConfidence: true);
-            postProcessor = new(width, height, quantizeConfidence: true);
+                height);
+            postProcessor = new(width, height);
             postProcessor.Reset();
         }
         catch (Exception exception)
@@ -124,9 +123,9 @@ internal sealed class OnnxSegmenter(
     {
         // Disposed or uninitialised segmenters can never recover, so the caller should stop rather
         // than retry.
-        if (disposed || session is null) return SegmentResult.Fatal;
+        if (disposed || session is null) return SegmentResult.FatalFailure;
         // A size mismatch may clear up once capture and mask sizes agree, so it is only retryable.
-        if (!CorrectSize(frame, destination)) return SegmentResult.RetryableFailure;
+        if (!CorrectSize(frame, destination)) return SegmentResult.TransientFailure;
         try
         {
             var preprocessStart = Stopwatch.GetTimestamp();
@@ -167,7 +166,7 @@ internal sealed class OnnxSegmenter(
             // the log. LastError is still updated every time.
             if (++failures % 100 == 1)
                 logger.LogWarning("Segmentation failed: {ErrorCode}; {Detail}", LastError.Code, LastError.TechnicalDetail);
-            return IsFatal(exception.Message) ? SegmentResult.Fatal : SegmentResult.RetryableFailure;
+            return IsFatal(exception.Message) ? SegmentResult.FatalFailure : SegmentResult.TransientFailure;
         }
     }
 
@@ -267,9 +266,9 @@ internal sealed class OnnxSegmenter(
 
     public SegmentResult ReusePreviousMask(CapturedFrame frame, PersonMask destination)
     {
-        if (disposed || session is null) return SegmentResult.Fatal;
+        if (disposed || session is null) return SegmentResult.FatalFailure;
         // Reuse needs at least one successful TrySegment since initialisation.
-        if (!hasPrevious || !CorrectSize(frame, destination)) return SegmentResult.RetryableFailure;
+        if (!hasPrevious || !CorrectSize(frame, destination)) return SegmentResult.TransientFailure;
         var start = Stopwatch.GetTimestamp();
         destination.Statistics = postProcessor!.ReusePrevious(destination.Raw.Span, destination.Final.Span);
         LastTiming = new(TimeSpan.Zero, TimeSpan.Zero, Stopwatch.GetElapsedTime(start), true)

@@ -1,0 +1,22 @@
+using Zenrizo.Core.Frames;
+
+namespace Zenrizo.Core.Backgrounds;
+
+/// <summary>
+/// An opened video background. Frames are leased with AcquireFrame and handed back with
+/// ReleaseFrame; Pump advances decoding.
+/// </summary>
+internal interface IPreparedVideoBackgroundSource : IDisposable
+{
+    BackgroundMode Mode { get; }
+    BackgroundFrame Current { get; }
+    bool Loop { get; set; }
+    bool IsPaused { get; }
+    BackgroundHealth Health { get; }
+    BackgroundFrame AcquireFrame();
+    void ReleaseFrame(BackgroundFrame frame);
+    void Pump();
+    void Pause();
+    void Resume();
+    void Restart();
+}
