@@ -94,7 +94,8 @@ internal static class ScalingRules
         var geometry = Calculate(source.Width, source.Height, outputWidth, outputHeight, mode);
         // Clears first so any area the scaled source leaves uncovered shows the neutral dark fill.
         canvas.Clear(NeutralColours.NeutralDark);
-        canvas.DrawBitmap(source, geometry.Source, geometry.Destination,
+        using var image = SKImage.FromBitmap(source);
+        canvas.DrawImage(image, geometry.Source, geometry.Destination,
             new(SKFilterMode.Linear, SKMipmapMode.None), paint);
     }
 }
