@@ -1,5 +1,4 @@
 using Zenrizo.Core.Composition;
-using Zenrizo.Core.Fitting;
 using Zenrizo.Core.Frames;
 using Zenrizo.Windows.Video;
 

@@ -1,6 +1,5 @@
 using Microsoft.ML.OnnxRuntime;
 using Microsoft.ML.OnnxRuntime.Tensors;
-using Zenrizo.Core.Cpu;
 using Zenrizo.Core.Composition;
 using Zenrizo.Core.Frames;
 using Zenrizo.Core.Segmentation;
