@@ -12,6 +12,9 @@ internal static class ScalingRules
         ArgumentOutOfRangeException.ThrowIfNegativeOrZero(sourceHeight);
         ArgumentOutOfRangeException.ThrowIfNegativeOrZero(outputWidth);
         ArgumentOutOfRangeException.ThrowIfNegativeOrZero(outputHeight);
+        // NearestNeighbour resizes plainly: the whole source onto the whole output.
+        if (mode == ScalingMode.NearestNeighbour)
+            return new(new(0, 0, sourceWidth, sourceHeight), new(0, 0, outputWidth, outputHeight));
         // Fit takes the smaller ratio and Fill the larger; for 1920 by 1080 into 640 by 640, Fit
         // is 1/3 and Fill is 0.5926.
         var scale = mode switch
