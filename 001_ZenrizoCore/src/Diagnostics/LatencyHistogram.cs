@@ -96,10 +96,11 @@ internal sealed class LatencyHistogram
             _ticks[kept++] = _ticks[i];
             oldest = Math.Min(oldest, _timestamps[i]);
         }
-        // The reservoir restarts from what is left, so later samples are uniform over the window
-        // that remains rather than over expired history.
+        // After an expiry the reservoir restarts from what is left, so later samples are uniform
+        // over the window that remains rather than over expired history.
+        if (kept < _count)
+            _seen = kept;
         _count = kept;
-        _seen = kept;
         _oldest = oldest;
     }
 
