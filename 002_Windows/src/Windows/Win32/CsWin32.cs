@@ -16,8 +16,8 @@ namespace Windows.Win32
             fixed (global::System.Guid* _guid = &guid)
             fixed (byte* _pData = &pData.GetPinnableReference())
             {
-                // The native result value is discarded.
-                var __result = @this.GetPrivateData(_guid, ref pDataSize, _pData);
+                // A failing HRESULT is thrown as an exception.
+                @this.GetPrivateData(_guid, ref pDataSize, _pData);
             }
         }
 
@@ -30,7 +30,7 @@ namespace Windows.Win32
             {
                 // The span length is the byte count, so an empty span sends a size of zero with a
                 // null pointer.
-                var __result = @this.SetPrivateData(_guid, (uint)pData.Length, _pData);
+                @this.SetPrivateData(_guid, (uint)pData.Length, _pData);
             }
         }
 
@@ -39,7 +39,7 @@ namespace Windows.Win32
         {
             fixed (global::System.Guid* _guid = &guid)
             {
-                var __result = @this.SetPrivateDataInterface(_guid, pData);
+                @this.SetPrivateDataInterface(_guid, pData);
             }
         }
 
@@ -50,7 +50,7 @@ namespace Windows.Win32
             // the native call expects for a wide string.
             fixed (char* _Name = Name)
             {
-                var __result = @this.SetName((global::Windows.Win32.Foundation.PCWSTR)_Name);
+                @this.SetName((global::Windows.Win32.Foundation.PCWSTR)_Name);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Windows.Win32
             fixed (global::System.Guid* _guid = &guid)
             fixed (byte* _pData = &pData.GetPinnableReference())
             {
-                var __result = @this.GetPrivateData(_guid, ref pDataSize, _pData);
+                @this.GetPrivateData(_guid, ref pDataSize, _pData);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Windows.Win32
             fixed (global::System.Guid* _guid = &guid)
             fixed (byte* _pData = &pData.GetPinnableReference())
             {
-                var __result = @this.SetPrivateData(_guid, (uint)pData.Length, _pData);
+                @this.SetPrivateData(_guid, (uint)pData.Length, _pData);
             }
         }
 
@@ -117,7 +117,7 @@ namespace Windows.Win32
         {
             fixed (global::System.Guid* _guid = &guid)
             {
-                var __result = @this.SetPrivateDataInterface(_guid, pData);
+                @this.SetPrivateDataInterface(_guid, pData);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Windows.Win32
         {
             fixed (char* _Name = Name)
             {
-                var __result = @this.SetName((global::Windows.Win32.Foundation.PCWSTR)_Name);
+                @this.SetName((global::Windows.Win32.Foundation.PCWSTR)_Name);
             }
         }
 
@@ -261,7 +261,7 @@ namespace Windows.Win32
             // structure expected for Feature.
             fixed (byte* _pFeatureSupportData = &pFeatureSupportData.GetPinnableReference())
             {
-                var __result = @this.CheckFeatureSupport(Feature, _pFeatureSupportData, (uint)pFeatureSupportData.Length);
+                @this.CheckFeatureSupport(Feature, _pFeatureSupportData, (uint)pFeatureSupportData.Length);
             }
         }
 
@@ -449,7 +449,7 @@ namespace Windows.Win32
                 // so the returned raw handle gets an owner that will close it.
                 pNTHandle = new global::Microsoft.Win32.SafeHandles.SafeFileHandle((nint)0, true);
                 global::Windows.Win32.Foundation.HANDLE __local_pNTHandle;
-                var __result = @this.OpenSharedHandleByName((global::Windows.Win32.Foundation.PCWSTR)_Name, Access, &__local_pNTHandle);
+                @this.OpenSharedHandleByName((global::Windows.Win32.Foundation.PCWSTR)_Name, Access, &__local_pNTHandle);
                 // Whatever value the native call wrote is handed to the safe handle, including
                 // when the call leaves it empty.
                 global::System.Runtime.InteropServices.Marshal.InitHandle(pNTHandle, (nint)__local_pNTHandle);
@@ -461,7 +461,7 @@ namespace Windows.Win32
         internal static void MakeResident(this global::Windows.Win32.Graphics.Direct3D12.ID3D12Device @this, global::Windows.Win32.Graphics.Direct3D12.ID3D12Pageable[] ppObjects)
         {
             // A null array is passed with a count of zero rather than being dereferenced.
-            var __result = @this.MakeResident((uint)(ppObjects is null ? 0 : ppObjects.Length), ppObjects);
+            @this.MakeResident((uint)(ppObjects is null ? 0 : ppObjects.Length), ppObjects);
         }
 
         /// <inheritdoc cref="ID3D12Device.Evict" />
@@ -469,7 +469,7 @@ namespace Windows.Win32
         internal static void Evict(this global::Windows.Win32.Graphics.Direct3D12.ID3D12Device @this, global::Windows.Win32.Graphics.Direct3D12.ID3D12Pageable[] ppObjects)
         {
             // A null array is passed with a count of zero, as in MakeResident.
-            var __result = @this.Evict((uint)(ppObjects is null ? 0 : ppObjects.Length), ppObjects);
+            @this.Evict((uint)(ppObjects is null ? 0 : ppObjects.Length), ppObjects);
         }
 
         /// <inheritdoc cref="ID3D12Device.CreateFence" />

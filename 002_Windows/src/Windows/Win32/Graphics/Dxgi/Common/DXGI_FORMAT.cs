@@ -1,0 +1,5 @@
+namespace Windows.Win32.Graphics.Dxgi.Common;
+
+internal enum DXGI_FORMAT
+{
+}

@@ -1,0 +1,5 @@
+namespace Windows.Win32.Graphics.Dxgi;
+
+internal enum DXGI_FEATURE
+{
+}

@@ -1,0 +1,6 @@
+namespace Windows.Win32.Graphics.Dxgi;
+
+[global::System.Flags]
+internal enum DXGI_SWAP_CHAIN_FLAG
+{
+}

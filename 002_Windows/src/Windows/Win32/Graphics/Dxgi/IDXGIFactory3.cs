@@ -1,0 +1,65 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Windows.Win32.Foundation;
+
+namespace Windows.Win32.Graphics.Dxgi;
+
+[global::System.Runtime.InteropServices.ComImport]
+[Guid("25483823-CD46-4C7D-86CA-47AA95B837BD")]
+[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+internal unsafe interface IDXGIFactory3 : IDXGIFactory2
+{
+    new void SetPrivateData(Guid* Name, uint DataSize, void* pData);
+
+    new void SetPrivateDataInterface(Guid* Name, [MarshalAs(UnmanagedType.IUnknown), Optional] object? pUnknown);
+
+    new void GetPrivateData(Guid* Name, ref uint pDataSize, void* pData);
+
+    new void GetParent(Guid* riid, out void* ppParent);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new HRESULT EnumAdapters(uint Adapter, out IDXGIAdapter ppAdapter);
+
+    new void MakeWindowAssociation(HWND WindowHandle, DXGI_MWA_FLAGS Flags);
+
+    new void GetWindowAssociation(HWND* pWindowHandle);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new HRESULT CreateSwapChain([MarshalAs(UnmanagedType.IUnknown)] object pDevice, DXGI_SWAP_CHAIN_DESC* pDesc, out IDXGISwapChain ppSwapChain);
+
+    new void CreateSoftwareAdapter(HMODULE Module, out IDXGIAdapter ppAdapter);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new HRESULT EnumAdapters1(uint Adapter, out IDXGIAdapter1 ppAdapter);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new BOOL IsCurrent();
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new BOOL IsWindowedStereoEnabled();
+
+    new void CreateSwapChainForHwnd([MarshalAs(UnmanagedType.IUnknown)] object pDevice, HWND hWnd, DXGI_SWAP_CHAIN_DESC1* pDesc, [Optional] DXGI_SWAP_CHAIN_FULLSCREEN_DESC* pFullscreenDesc, [Optional] IDXGIOutput pRestrictToOutput, out IDXGISwapChain1 ppSwapChain);
+
+    new void CreateSwapChainForCoreWindow([MarshalAs(UnmanagedType.IUnknown)] object pDevice, [MarshalAs(UnmanagedType.IUnknown)] object pWindow, DXGI_SWAP_CHAIN_DESC1* pDesc, [Optional] IDXGIOutput pRestrictToOutput, out IDXGISwapChain1 ppSwapChain);
+
+    new void GetSharedResourceAdapterLuid(HANDLE hResource, LUID* pLuid);
+
+    new void RegisterStereoStatusWindow(HWND WindowHandle, uint wMsg, out uint pdwCookie);
+
+    new void RegisterStereoStatusEvent(HANDLE hEvent, out uint pdwCookie);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new void UnregisterStereoStatus(uint dwCookie);
+
+    new void RegisterOcclusionStatusWindow(HWND WindowHandle, uint wMsg, out uint pdwCookie);
+
+    new void RegisterOcclusionStatusEvent(HANDLE hEvent, out uint pdwCookie);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    new void UnregisterOcclusionStatus(uint dwCookie);
+
+    new void CreateSwapChainForComposition([MarshalAs(UnmanagedType.IUnknown)] object pDevice, DXGI_SWAP_CHAIN_DESC1* pDesc, [Optional] IDXGIOutput pRestrictToOutput, out IDXGISwapChain1 ppSwapChain);
+
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    DXGI_CREATE_FACTORY_FLAGS GetCreationFlags();
+}
