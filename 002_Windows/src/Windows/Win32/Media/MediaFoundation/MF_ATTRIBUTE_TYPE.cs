@@ -1,0 +1,5 @@
+namespace Windows.Win32.Media.MediaFoundation;
+
+internal enum MF_ATTRIBUTE_TYPE
+{
+}

@@ -1,0 +1,6 @@
+namespace Windows.Win32.UI.WindowsAndMessaging;
+
+[global::System.Flags]
+internal enum WNDCLASS_STYLES : uint
+{
+}
