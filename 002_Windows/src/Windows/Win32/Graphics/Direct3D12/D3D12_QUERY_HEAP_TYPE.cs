@@ -1,0 +1,5 @@
+namespace Windows.Win32.Graphics.Direct3D12;
+
+internal enum D3D12_QUERY_HEAP_TYPE : int
+{
+}

@@ -1,0 +1,10 @@
+namespace Windows.Win32.Graphics.Direct3D12;
+
+internal struct D3D12_RAYTRACING_ACCELERATION_STRUCTURE_PREBUILD_INFO
+{
+    internal ulong ResultDataMaxSizeInBytes;
+
+    internal ulong ScratchDataSizeInBytes;
+
+    internal ulong UpdateScratchDataSizeInBytes;
+}

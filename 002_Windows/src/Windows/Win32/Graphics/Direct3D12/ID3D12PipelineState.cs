@@ -1,0 +1,19 @@
+namespace Windows.Win32.Graphics.Direct3D12;
+
+[global::System.Runtime.InteropServices.ComImport]
+[global::System.Runtime.InteropServices.Guid("765A30F3-F624-4C6F-A828-ACE948622445")]
+[global::System.Runtime.InteropServices.InterfaceType(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+internal interface ID3D12PipelineState : ID3D12Pageable
+{
+    new unsafe void GetPrivateData(global::System.Guid* guid, ref uint pDataSize, [global::System.Runtime.InteropServices.Optional] void* pData);
+
+    new unsafe void SetPrivateData(global::System.Guid* guid, uint DataSize, [global::System.Runtime.InteropServices.Optional] void* pData);
+
+    new unsafe void SetPrivateDataInterface(global::System.Guid* guid, [global::System.Runtime.InteropServices.Optional, global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.IUnknown)] object pData);
+
+    new void SetName(Windows.Win32.Foundation.PCWSTR Name);
+
+    new unsafe void GetDevice(global::System.Guid* riid, [global::System.Runtime.InteropServices.Optional] out void* ppvDevice);
+
+    void GetCachedBlob(out Windows.Win32.Graphics.Direct3D.ID3DBlob ppBlob);
+}
