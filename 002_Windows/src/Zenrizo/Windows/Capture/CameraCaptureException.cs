@@ -1,5 +1,4 @@
 using Zenrizo.Core.Diagnostics;
-using FrameworkDevice = Vortice.MediaFoundation.IMFVirtualCamera;
 
 namespace Zenrizo.Windows.Capture;
 

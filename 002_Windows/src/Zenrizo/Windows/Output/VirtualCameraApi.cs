@@ -75,7 +75,7 @@ internal sealed partial class VirtualCameraApi : IVirtualCameraApi
         IMFVirtualCamera? createdCamera = null;
         try
         {
-            _ = MediaFactory.MFStartup(true).CheckError();
+            MediaFactory.MFStartup(true).CheckError();
             startupSucceeded = true;
             // Lifetime 1 is system-wide: the activation record outlives this publisher process and
             // remains governed by Windows AppContainer consent.
@@ -88,7 +88,7 @@ internal sealed partial class VirtualCameraApi : IVirtualCameraApi
             {
                 if (createdCamera is not null) Marshal.FinalReleaseComObject(createdCamera);
                 // MFShutdown is called only if MFStartup succeeded, keeping the two calls paired.
-                if (startupSucceeded) _ = MediaFactory.MFShutdown().CheckError();
+                if (startupSucceeded) MediaFactory.MFShutdown().CheckError();
             }
             finally
             {
@@ -134,7 +134,7 @@ internal sealed partial class VirtualCameraApi : IVirtualCameraApi
                 {
                     // Each release step runs in a finally, so a failed Shutdown still releases
                     // COM, MF and the apartment, in reverse order of acquisition.
-                    try { _ = MediaFactory.MFShutdown().CheckError(); } finally { multiThreadedApartment.Dispose(); }
+                    try { MediaFactory.MFShutdown().CheckError(); } finally { multiThreadedApartment.Dispose(); }
                 }
             }
         }

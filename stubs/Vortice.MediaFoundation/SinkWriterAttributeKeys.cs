@@ -1,0 +1,9 @@
+// Stand-in for the Vortice.MediaFoundation package (not served here): only the members Zenrizo calls,
+// each handing its work to the Media Foundation bindings of DirectNAot (real on Windows; elsewhere
+// Media Foundation is absent and the calls fail).
+namespace Vortice.MediaFoundation;
+
+public static class SinkWriterAttributeKeys
+{
+    public static readonly Guid ReadwriteEnableHardwareTransforms = DirectN.Constants.MF_READWRITE_ENABLE_HARDWARE_TRANSFORMS;
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Vortice.MediaFoundation package (not served here): only the members Zenrizo calls,
+// each handing its work to the Media Foundation bindings of DirectNAot (real on Windows; elsewhere
+// Media Foundation is absent and the calls fail).
+namespace Vortice.MediaFoundation;
+
+public static class VideoFormatGuids
+{
+    public static readonly Guid H264 = DirectN.Constants.MFVideoFormat_H264;
+    public static readonly Guid Rgb32 = DirectN.Constants.MFVideoFormat_RGB32;
+}

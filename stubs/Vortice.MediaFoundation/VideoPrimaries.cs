@@ -1,0 +1,11 @@
+// Stand-in for the Vortice.MediaFoundation package (not served here): only the members Zenrizo calls,
+// each handing its work to the Media Foundation bindings of DirectNAot (real on Windows; elsewhere
+// Media Foundation is absent and the calls fail).
+namespace Vortice.MediaFoundation;
+
+/// <summary>MFVideoPrimaries; both spellings the callers use.</summary>
+public enum VideoPrimaries
+{
+    Bt2020 = 9,
+    BT2020 = Bt2020,
+}
