@@ -1,0 +1,92 @@
+using Xunit;
+using Zenrizo.Core.Composition;
+using Zenrizo.Core.Frames;
+using SkiaSharp;
+
+namespace Zenrizo.Tests;
+
+public sealed class CompositionTests
+{
+    private static readonly OutputProfile Profile = new(8, 4);
+
+    private static CapturedFrame Frame(int width, int height, Func<int, SKColor> colourAtColumn)
+    {
+        var frame = new CapturedFrame(width, height) { CaptureTimestamp = 1234 };
+        for (var x = 0; x < width; x++)
+            for (var y = 0; y < height; y++)
+                NeutralColours.WriteBgra(frame.Pixels.Span.Slice((y * width + x) * 4, 4), colourAtColumn(x));
+        return frame;
+    }
+
+    private static SKColor Pixel(CompositedFrame frame, int x, int y)
+    {
+        var p = frame.Pixels.Span.Slice(y * frame.Profile.Stride + x * 4, 4);
+        Assert.Equal(255, p[3]);
+        return new SKColor(p[2], p[1], p[0]);
+    }
+
+    [Fact]
+    public void CaptureUnderTheMaskAndBackdropElsewhere()
+    {
+        // The capture is half the profile's size, so the compositor scales frame and mask itself.
+        SKColor person = new(10, 20, 30), backdrop = new(200, 100, 50);
+        var frame = Frame(4, 2, _ => person);
+        var mask = new PersonMask(4, 2);
+        for (var y = 0; y < 2; y++) mask.Final.Span.Slice(y * 4, 2).Fill(255);
+        var background = new BackgroundFrame(Profile);
+        NeutralColours.WriteBgra(background.Pixels!.Span, backdrop);
+        var output = new CompositedFrame(Profile) { IsPlaceholder = true };
+
+        using var compositor = new Compositor(Profile, captureWidth: 4, captureHeight: 2);
+        compositor.Compose(frame, mask, background, new CompositionSettings(), output);
+
+        for (var y = 0; y < 4; y++)
+        {
+            foreach (var x in new[] { 0, 1, 2 }) Assert.Equal(person, Pixel(output, x, y));
+            foreach (var x in new[] { 5, 6, 7 }) Assert.Equal(backdrop, Pixel(output, x, y));
+        }
+        Assert.False(output.IsPlaceholder);
+        Assert.Equal(1234, output.CaptureTimestamp);
+        Assert.Equal(CompositionEngine.Cpu, compositor.Execution.Engine);
+    }
+
+    [Fact]
+    public void BlurOfAUniformFrameKeepsItsColour()
+    {
+        SKColor colour = new(40, 80, 120);
+        var output = new CompositedFrame(Profile);
+        using var compositor = new Compositor(Profile);
+
+        compositor.Compose(Frame(8, 4, _ => colour), new PersonMask(8, 4), BackgroundFrame.Blur,
+            new CompositionSettings { BlurStrength = 100 }, output);
+
+        for (var y = 0; y < 4; y++)
+            for (var x = 0; x < 8; x++)
+                Assert.Equal(colour, Pixel(output, x, y));
+    }
+
+    [Fact]
+    public void OutputMirrorMirrors()
+    {
+        var frame = Frame(8, 4, x => new SKColor((byte)(x * 10), 0, 0));
+        var mask = new PersonMask(8, 4);
+        mask.Final.Span.Fill(255);
+        var output = new CompositedFrame(Profile);
+        using var compositor = new Compositor(Profile);
+
+        compositor.Compose(frame, mask, BackgroundFrame.Blur, new CompositionSettings { OutputMirror = true }, output);
+
+        Assert.True(output.IsMirrored);
+        for (var x = 0; x < 8; x++)
+            Assert.Equal(new SKColor((byte)((7 - x) * 10), 0, 0), Pixel(output, x, 2));
+    }
+
+    [Fact]
+    public void StrengthAbove100IsRefused()
+    {
+        using var compositor = new Compositor(Profile);
+        Assert.Throws<ArgumentOutOfRangeException>(() => compositor.Compose(Frame(8, 4, _ => SKColors.Black),
+            new PersonMask(8, 4), BackgroundFrame.Blur, new CompositionSettings { BlurStrength = 101 },
+            new CompositedFrame(Profile)));
+    }
+}
