@@ -1,7 +1,7 @@
 namespace Zenrizo.Windows.Capture;
 
-using Windows.Devices.Enumeration;
-using Windows.Media.Capture.Frames;
+using global::Windows.Devices.Enumeration;
+using global::Windows.Media.Capture.Frames;
 
 internal sealed class WebcamEnumerator
 {

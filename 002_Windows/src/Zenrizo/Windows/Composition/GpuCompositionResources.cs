@@ -125,7 +125,7 @@ internal sealed class GpuCompositionResources : IDisposable
 
     unsafe void InitializeWeights()
     {
-        var data = new Span<float>(weights!.Mapped.ToPointer(), 101 * 64);
+        var data = new Span<float>(weights!.Mapped, 101 * 64);
         // Unused taps in each 64-float row stay zero.
         data.Clear();
         for (int strength = 0; strength <= 100; strength++)
@@ -406,7 +406,7 @@ internal sealed class GpuCompositionResources : IDisposable
 
     unsafe void ReadOutput(Span<byte> destination, int stride)
     {
-        var source = new ReadOnlySpan<byte>(readback!.Mapped.ToPointer(), outputBytes);
+        var source = new ReadOnlySpan<byte>(readback!.Mapped, outputBytes);
         // When the destination stride matches the padded stride, the whole block is copied at
         // once. Otherwise only Width * 4 bytes of each row are copied.
         if (stride == outputStride)
@@ -441,7 +441,7 @@ internal sealed class GpuCompositionResources : IDisposable
         SubmitAndWait(out _, out _);
         // The reduced image was copied into readback directly after the padded output, starting at
         // offset outputBytes.
-        new ReadOnlySpan<byte>(readback!.Mapped.ToPointer(), outputBytes + count)
+        new ReadOnlySpan<byte>(readback!.Mapped, outputBytes + count)
             .Slice(outputBytes).CopyTo(reducedOutput);
         ReadOutput(upscaledOutput, profile.Width * 4);
     }

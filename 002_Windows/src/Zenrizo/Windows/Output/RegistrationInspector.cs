@@ -31,7 +31,7 @@ internal sealed class RegistrationInspector
             // Relative paths are Stale, not Registered, because they would resolve against the
             // current directory. The compare ignores case, since Windows paths do.
             return Path.IsPathFullyQualified(value) && string.Equals(Path.GetFullPath(value), Path.GetFullPath(DllPath(dllFileName)), StringComparison.OrdinalIgnoreCase)
-                ? RegistrationState.Registered : RegistrationState.Stale;
+                ? RegistrationState.Registered : RegistrationState.RegisteredElsewhere;
         }
         catch (Exception exception) when (exception is IOException or UnauthorizedAccessException or System.Security.SecurityException or ArgumentException or NotSupportedException)
         {
