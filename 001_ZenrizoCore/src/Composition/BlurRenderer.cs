@@ -1,3 +1,5 @@
+using System.Numerics;
+
 namespace Zenrizo.Core.Composition;
 
 /// <summary>
@@ -40,78 +42,103 @@ internal static class BlurRenderer
         if (destination.Length < checked(width * height * 4))
             throw new ArgumentException("The destination is smaller than the output.", nameof(destination));
         var pixels = reduced.Pixels.Span;
-        // Horizontal pass into floats, then vertical pass back to bytes, as the two compute passes do.
-        var temporary = new float[reducedWidth * reducedHeight * 3];
+        var rowLength = reducedWidth * 3;
+        // Scratch is kept per thread and only grows, so steady composition allocates nothing.
+        var padded = Scratch(ref t_padded, (reducedWidth + 2 * radius) * 3);
+        var temporary = Scratch(ref t_temporary, rowLength * reducedHeight);
+        var accumulator = Scratch(ref t_accumulator, rowLength);
+        var blurred = Scratch(ref t_blurred, rowLength * reducedHeight);
+
+        // Horizontal pass into floats: each row is padded with copies of its edge pixels, which is
+        // the shader's clamped addressing, so the inner loop needs no bounds checks of its own.
         for (var y = 0; y < reducedHeight; y++)
         {
-            for (var x = 0; x < reducedWidth; x++)
+            for (var x = -radius; x < reducedWidth + radius; x++)
             {
-                float blue = 0, green = 0, red = 0;
-                for (var k = -radius; k <= radius; k++)
-                {
-                    var source = (y * reducedWidth + Math.Clamp(x + k, 0, reducedWidth - 1)) * 4;
-                    var weight = weights[k + radius];
-                    blue += pixels[source] * weight;
-                    green += pixels[source + 1] * weight;
-                    red += pixels[source + 2] * weight;
-                }
-                var target = (y * reducedWidth + x) * 3;
-                temporary[target] = blue;
-                temporary[target + 1] = green;
-                temporary[target + 2] = red;
+                var source = (y * reducedWidth + Math.Clamp(x, 0, reducedWidth - 1)) * 4;
+                var target = (x + radius) * 3;
+                padded[target] = pixels[source];
+                padded[target + 1] = pixels[source + 1];
+                padded[target + 2] = pixels[source + 2];
             }
+            var row = temporary.AsSpan(y * rowLength, rowLength);
+            row.Clear();
+            for (var k = 0; k < weights.Length; k++)
+                MultiplyAdd(padded.AsSpan(k * 3, rowLength), weights[k], row);
         }
 
-        var blurred = new byte[reducedWidth * reducedHeight * 3];
+        // Vertical pass back to bytes, accumulating whole rows with clamped row indices.
         for (var y = 0; y < reducedHeight; y++)
         {
-            for (var x = 0; x < reducedWidth; x++)
-            {
-                float blue = 0, green = 0, red = 0;
-                for (var k = -radius; k <= radius; k++)
-                {
-                    var source = (Math.Clamp(y + k, 0, reducedHeight - 1) * reducedWidth + x) * 3;
-                    var weight = weights[k + radius];
-                    blue += temporary[source] * weight;
-                    green += temporary[source + 1] * weight;
-                    red += temporary[source + 2] * weight;
-                }
-                var target = (y * reducedWidth + x) * 3;
-                blurred[target] = ToByte(blue);
-                blurred[target + 1] = ToByte(green);
-                blurred[target + 2] = ToByte(red);
-            }
+            var sum = accumulator.AsSpan(0, rowLength);
+            sum.Clear();
+            for (var k = -radius; k <= radius; k++)
+                MultiplyAdd(temporary.AsSpan(Math.Clamp(y + k, 0, reducedHeight - 1) * rowLength, rowLength),
+                    weights[k + radius], sum);
+            var target = blurred.AsSpan(y * rowLength, rowLength);
+            for (var i = 0; i < rowLength; i++)
+                target[i] = ToByte(sum[i]);
         }
 
-        // Bilinear enlargement sampled at output pixel centres, neighbours clamped at the edges.
+        // Bilinear enlargement sampled at output pixel centres, neighbours clamped at the edges;
+        // the column terms are the same for every row, so they are worked out once.
+        var lefts = new int[width];
+        var rights = new int[width];
+        var fractions = new float[width];
+        for (var x = 0; x < width; x++)
+        {
+            var positionX = (x + 0.5f) * reducedWidth / width - 0.5f;
+            var firstX = (int)MathF.Floor(positionX);
+            fractions[x] = positionX - firstX;
+            lefts[x] = Math.Clamp(firstX, 0, reducedWidth - 1) * 3;
+            rights[x] = Math.Clamp(firstX + 1, 0, reducedWidth - 1) * 3;
+        }
         for (var y = 0; y < height; y++)
         {
             var positionY = (y + 0.5f) * reducedHeight / height - 0.5f;
             var firstY = (int)MathF.Floor(positionY);
             var fractionY = positionY - firstY;
-            var top = Math.Clamp(firstY, 0, reducedHeight - 1) * reducedWidth;
-            var bottom = Math.Clamp(firstY + 1, 0, reducedHeight - 1) * reducedWidth;
+            var top = blurred.AsSpan(Math.Clamp(firstY, 0, reducedHeight - 1) * rowLength, rowLength);
+            var bottom = blurred.AsSpan(Math.Clamp(firstY + 1, 0, reducedHeight - 1) * rowLength, rowLength);
+            var output = destination.Slice(y * width * 4, width * 4);
             for (var x = 0; x < width; x++)
             {
-                var positionX = (x + 0.5f) * reducedWidth / width - 0.5f;
-                var firstX = (int)MathF.Floor(positionX);
-                var fractionX = positionX - firstX;
-                var left = Math.Clamp(firstX, 0, reducedWidth - 1);
-                var right = Math.Clamp(firstX + 1, 0, reducedWidth - 1);
-                var target = (y * width + x) * 4;
+                var left = lefts[x];
+                var right = rights[x];
+                var fractionX = fractions[x];
                 for (var channel = 0; channel < 3; channel++)
                 {
-                    var a = blurred[(top + left) * 3 + channel];
-                    var b = blurred[(top + right) * 3 + channel];
-                    var c = blurred[(bottom + left) * 3 + channel];
-                    var d = blurred[(bottom + right) * 3 + channel];
+                    float a = top[left + channel], b = top[right + channel];
+                    float c = bottom[left + channel], d = bottom[right + channel];
                     var upper = a + (b - a) * fractionX;
                     var lower = c + (d - c) * fractionX;
-                    destination[target + channel] = ToByte(upper + (lower - upper) * fractionY);
+                    // The value stays within 0 to 255, so truncating after adding a half rounds it.
+                    output[x * 4 + channel] = (byte)(upper + (lower - upper) * fractionY + 0.5f);
                 }
-                destination[target + 3] = 255;
+                output[x * 4 + 3] = 255;
             }
         }
+    }
+
+    [ThreadStatic] private static float[]? t_padded, t_temporary, t_accumulator;
+    [ThreadStatic] private static byte[]? t_blurred;
+
+    /// <summary>Adds <paramref name="source"/> times <paramref name="weight"/> into <paramref name="sum"/>.</summary>
+    private static void MultiplyAdd(ReadOnlySpan<float> source, float weight, Span<float> sum)
+    {
+        var i = 0;
+        var lanes = Vector<float>.Count;
+        for (; i <= sum.Length - lanes; i += lanes)
+            (new Vector<float>(sum.Slice(i)) + new Vector<float>(source.Slice(i)) * weight).CopyTo(sum.Slice(i));
+        for (; i < sum.Length; i++)
+            sum[i] += source[i] * weight;
+    }
+
+    private static T[] Scratch<T>(ref T[]? buffer, int length)
+    {
+        if (buffer is null || buffer.Length < length)
+            buffer = new T[length];
+        return buffer;
     }
 
     private static byte ToByte(float value) => (byte)Math.Clamp(MathF.Floor(value + 0.5f), 0, 255);
