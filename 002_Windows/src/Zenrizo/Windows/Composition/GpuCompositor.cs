@@ -8,7 +8,7 @@ namespace Zenrizo.Windows.Composition;
 /// Composites on Direct3D 12 and switches permanently to the CPU compositor once device creation or
 /// a GPU frame fails.
 /// </summary>
-internal sealed class GpuCompositor : ICompositor
+internal sealed class GpuCompositor : ICompositor, IDisposable
 {
     private readonly OutputProfile profile;
     private readonly int adapterIndex;
