@@ -12,15 +12,13 @@ public sealed class SettingsTests
     public void OldDocumentIsMigratedAndRepaired()
     {
         SettingsLoadResult load = SettingsSerializer.Deserialize("""
-            { "schemaVersion": 0, "preview": { "mirror": true },
+            { "schemaVersion": 0,
               "background": { "blurStrength": 250, "videoLoop": "yes" } }
             """);
 
         Assert.Null(load.Error);
         Assert.Equal(ErrorCode.SettingsMigrated, load.MigrationNote?.Code);
         Assert.Equal(SettingsValidator.CurrentSchemaVersion, load.Settings.SchemaVersion);
-        // Before the split, the single preview mirror also flipped the output.
-        Assert.True(load.Settings.Output.Mirror);
         Assert.Equal(["background.videoLoop", "background.blurStrength"], load.Warnings.Select(w => w.Key));
         Assert.Equal(250, load.Warnings[1].RejectedValue);
         Assert.Equal(50, load.Settings.Background.BlurStrength);

@@ -22,37 +22,9 @@ internal static class SettingsMigration
             return new SettingsMigrationResult(document, false);
         }
 
-        if (stamp < 1)
-        {
-            SplitMirror(document);
-        }
-
+        // No earlier schema changed the document's shape: older documents only gain the stamp,
+        // and the shape and range repairs that follow bring each value up to date.
         document["schemaVersion"] = SettingsValidator.CurrentSchemaVersion;
         return new SettingsMigrationResult(document, true);
-    }
-
-    /// <summary>
-    /// 0 to 1: before the output had its own mirror switch, preview.mirror flipped both the preview
-    /// and the output. Copying it to output.mirror keeps what the output showed; a document that
-    /// already names output.mirror keeps its own value.
-    /// </summary>
-    private static void SplitMirror(JObject document)
-    {
-        if ((document["preview"] as JObject)?["mirror"] is not JValue { Type: JTokenType.Boolean } mirror)
-        {
-            return;
-        }
-
-        JToken? output = document["output"];
-        if (output is null || output.Type == JTokenType.Null)
-        {
-            output = new JObject();
-            document["output"] = output;
-        }
-        // A malformed output section is left for the shape repair that follows.
-        if (output is JObject section && section["mirror"] is null)
-        {
-            section["mirror"] = mirror.DeepClone();
-        }
     }
 }
