@@ -70,4 +70,34 @@ public sealed class BackgroundTests
         leases[0].Dispose();
         provider.AcquireCurrent().Dispose();
     }
+
+    [Fact]
+    public void ProviderHandsThePumpToItsVideoSource()
+    {
+        var video = new PumpCountingVideo();
+        using var provider = new BackgroundProvider(new BackgroundRequest(BackgroundMode.Video, "clip.mp4"), video);
+        Assert.Null(provider.Prepare(Profile, CancellationToken.None));
+
+        provider.PumpVideo();
+        provider.PumpVideo();
+
+        Assert.Equal(2, video.Pumps);
+    }
+
+    /// <summary>Opens itself as the prepared source, since the real decoder needs Windows.</summary>
+    private sealed class PumpCountingVideo : IVideoBackgroundSourceFactory, IPreparedVideoBackgroundSource
+    {
+        internal int Pumps;
+        public BackgroundHealth Health => BackgroundHealth.Normal;
+        public MediaValidationResult Prepare(BackgroundRequest request, OutputProfile profile,
+            CancellationToken cancellationToken, out IPreparedVideoBackgroundSource? source)
+        {
+            source = this;
+            return MediaValidationResult.Valid;
+        }
+        public BackgroundFrame AcquireFrame() => throw new NotSupportedException();
+        public void ReleaseFrame(BackgroundFrame frame) { }
+        public void Pump() => Pumps++;
+        public void Dispose() { }
+    }
 }

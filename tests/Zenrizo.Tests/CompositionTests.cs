@@ -51,18 +51,29 @@ public sealed class CompositionTests
     }
 
     [Fact]
-    public void BlurOfAUniformFrameKeepsItsColour()
+    public void BlurMixesTheBackdropAcrossAnEdgeAndLeavesThePerson()
     {
-        SKColor colour = new(40, 80, 120);
-        var output = new CompositedFrame(Profile);
-        using var compositor = new Compositor(Profile);
+        // A hard edge at column 16; the person covers the four leftmost columns.
+        SKColor left = new(200, 40, 40), right = new(40, 40, 200);
+        OutputProfile profile = new(32, 16);
+        var mask = new PersonMask(32, 16);
+        for (var y = 0; y < 16; y++) mask.Final.Span.Slice(y * 32, 4).Fill(255);
+        var output = new CompositedFrame(profile);
+        using var compositor = new Compositor(profile);
 
-        compositor.Compose(Frame(8, 4, _ => colour), new PersonMask(8, 4), BackgroundFrame.Blur,
+        compositor.Compose(Frame(32, 16, x => x < 16 ? left : right), mask, BackgroundFrame.Blur,
             new CompositionSettings { BlurStrength = 100 }, output);
 
-        for (var y = 0; y < 4; y++)
-            for (var x = 0; x < 8; x++)
-                Assert.Equal(colour, Pixel(output, x, y));
+        for (var y = 0; y < 16; y++)
+        {
+            for (var x = 0; x < 4; x++) Assert.Equal(left, Pixel(output, x, y));
+            // Enlarging the quarter-resolution image alone mixes only columns 14 to 17.
+            for (var x = 12; x < 20; x++)
+            {
+                Assert.InRange(Pixel(output, x, y).Red, 41, 199);
+                Assert.InRange(Pixel(output, x, y).Blue, 41, 199);
+            }
+        }
     }
 
     [Fact]

@@ -67,12 +67,12 @@ internal sealed class BackgroundProvider : IBackgroundProvider, IDisposable
                 break;
             case BackgroundMode.Video:
                 if (videoFactory is null)
-                    return ErrorCatalog.Create(ErrorCode.VideoCreateFailed, "no video decoder", FileName(request.Path));
+                    return ErrorCatalog.Create(ErrorCode.VideoCreateFailed, "no video decoder", TelemetryFields.FileName(request.Path));
                 var result = videoFactory.Prepare(request, profile, cancellationToken, out source);
                 if (!result.Success || source is null)
                 {
                     source?.Dispose();
-                    return result.Error ?? ErrorCatalog.Create(ErrorCode.VideoCreateFailed, null, FileName(request.Path));
+                    return result.Error ?? ErrorCatalog.Create(ErrorCode.VideoCreateFailed, null, TelemetryFields.FileName(request.Path));
                 }
                 break;
             default:
@@ -117,7 +117,7 @@ internal sealed class BackgroundProvider : IBackgroundProvider, IDisposable
                 throw new InvalidOperationException("Too many background leases are outstanding.");
 
             var frame = current;
-            var health = new BackgroundHealth(BackgroundHealthKind.Healthy);
+            var health = BackgroundHealth.Normal;
             IPreparedVideoBackgroundSource? source = null;
             if (video is not null)
             {
@@ -139,6 +139,17 @@ internal sealed class BackgroundProvider : IBackgroundProvider, IDisposable
             leases.Add(id, (frame!, source));
             return new BackgroundLease(this, id, frame!, request.Mode, health);
         }
+    }
+
+    /// <summary>
+    /// Advances the prepared video source's decoding, if there is one. Runs on the background
+    /// stage, off the compose path; a source retired meanwhile ignores the pump.
+    /// </summary>
+    internal void PumpVideo()
+    {
+        IPreparedVideoBackgroundSource? source;
+        lock (gate) source = video;
+        source?.Pump();
     }
 
     public void Release(long leaseId)
@@ -178,7 +189,7 @@ internal sealed class BackgroundProvider : IBackgroundProvider, IDisposable
         if (available)
         {
             unavailableSince = 0;
-            return new BackgroundHealth(BackgroundHealthKind.Healthy);
+            return BackgroundHealth.Normal;
         }
         if (unavailableSince == 0)
             unavailableSince = clock.GetTimestamp();
@@ -188,9 +199,6 @@ internal sealed class BackgroundProvider : IBackgroundProvider, IDisposable
                 : BackgroundHealthKind.Healthy,
             unavailableSince);
     }
-
-    private static string? FileName(string? path) =>
-        string.IsNullOrEmpty(path) ? null : System.IO.Path.GetFileName(path);
 
     private static BackgroundFrame Fill(OutputProfile profile, SKColor colour)
     {
@@ -208,7 +216,7 @@ internal sealed class BackgroundProvider : IBackgroundProvider, IDisposable
     {
         frame = null;
         var path = request.Path;
-        var name = FileName(path);
+        var name = TelemetryFields.FileName(path);
         if (string.IsNullOrEmpty(path) || !File.Exists(path))
             return ErrorCatalog.Create(ErrorCode.MediaNotFound, null, name);
         byte[] bytes;

@@ -8,15 +8,8 @@ namespace Zenrizo.Core.Backgrounds;
 /// </summary>
 internal interface IPreparedVideoBackgroundSource : IDisposable
 {
-    BackgroundMode Mode { get; }
-    BackgroundFrame Current { get; }
-    bool Loop { get; set; }
-    bool IsPaused { get; }
     BackgroundHealth Health { get; }
     BackgroundFrame AcquireFrame();
     void ReleaseFrame(BackgroundFrame frame);
     void Pump();
-    void Pause();
-    void Resume();
-    void Restart();
 }

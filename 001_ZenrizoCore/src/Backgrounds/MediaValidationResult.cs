@@ -14,5 +14,5 @@ internal sealed record MediaValidationResult(ZenrizoError? Error)
     /// path the catalog's unnamed message is used.
     /// </summary>
     internal static MediaValidationResult Failure(ErrorCode code, string? path, string? detail = null) =>
-        new(ErrorCatalog.Create(code, detail, string.IsNullOrEmpty(path) ? null : Path.GetFileName(path)));
+        new(ErrorCatalog.Create(code, detail, TelemetryFields.FileName(path)));
 }

@@ -43,7 +43,7 @@ internal static class BlurRenderer
             throw new ArgumentException("The destination is smaller than the output.", nameof(destination));
         var pixels = reduced.Pixels.Span;
         var rowLength = reducedWidth * 3;
-        // Scratch is kept per thread and only grows, so steady composition allocates nothing.
+        // Scratch is kept per thread and only grows.
         var padded = Scratch(ref t_padded, (reducedWidth + 2 * radius) * 3);
         var temporary = Scratch(ref t_temporary, rowLength * reducedHeight);
         var accumulator = Scratch(ref t_accumulator, rowLength);

@@ -9,8 +9,9 @@ namespace Zenrizo.Core.Settings;
 internal static class SettingsMigration
 {
     /// <summary>
-    /// Runs every step after <paramref name="stamp"/> and writes the new stamp. A stamp newer than
-    /// this build is passed through unchanged; unknown members are ignored when it is read.
+    /// Stamps a document older than this build with the current schema version and changes nothing
+    /// else. A current or newer stamp is passed through unchanged; unknown members are ignored when
+    /// it is read.
     /// </summary>
     /// <exception cref="ArgumentOutOfRangeException">The stamp is negative.</exception>
     internal static SettingsMigrationResult Migrate(JObject document, int stamp)
