@@ -1,6 +1,6 @@
 // Stand-in for hosts without Media Foundation (everything but Windows): instead of
-// MfVideoRecordingWriter it hands the recorder's BGRA frames to Debian's `ffmpeg` (which must be on
-// PATH) through its standard input as raw video and lets it encode H.264 into an MP4 file. Only the
+// MfVideoRecordingWriter it hands the recorder's BGRA frames to `ffmpeg` (which must be on PATH)
+// through its standard input as raw video and lets it encode H.264 into an MP4 file. Only the
 // start uses it, and only off Windows.
 using System.Diagnostics;
 using Zenrizo.Core.Frames;

@@ -1,6 +1,6 @@
-// Stand-in for the Vortice.MediaFoundation package (not served here): only the members Zenrizo calls,
-// each handing its work to the Media Foundation bindings of DirectNAot (real on Windows; elsewhere
-// Media Foundation is absent and the calls fail).
+// Stand-in for the Vortice.MediaFoundation package, which this project does not reference: only the
+// members Zenrizo calls, each handing its work to the Media Foundation bindings of DirectNAot (real on
+// Windows; elsewhere Media Foundation is absent and the calls fail).
 using System.Runtime.InteropServices.Marshalling;
 
 namespace Vortice.MediaFoundation;

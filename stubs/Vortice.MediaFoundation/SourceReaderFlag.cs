@@ -1,6 +1,5 @@
-// Stand-in for the Vortice.MediaFoundation package (not served here): only the members Zenrizo calls,
-// each handing its work to the Media Foundation bindings of DirectNAot (real on Windows; elsewhere
-// Media Foundation is absent and the calls fail).
+// Stand-in for the Vortice.MediaFoundation package, which this project does not reference: Media
+// Foundation's constant values under the names Zenrizo uses; it hands nothing on.
 namespace Vortice.MediaFoundation;
 
 /// <summary>MF_SOURCE_READER_FLAG.</summary>

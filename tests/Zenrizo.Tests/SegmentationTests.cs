@@ -14,10 +14,10 @@ public sealed class SegmentationTests
 {
     private const int Width = 64, Height = 48;
 
-    /// <summary>The stand-in model (stubs/Segmentation) copied into the test output.</summary>
+    /// <summary>The bundled model (the stand-in in stubs/Segmentation) that the program's build copies.</summary>
     private static OnnxSegmenter Segmenter(ModelDescriptor? descriptor = null) => new(Width, Height,
         new ExecutionProviderSelector(new ExecutionProviderOptions(), NullLogger<ExecutionProviderSelector>.Instance),
-        NullLogger<OnnxSegmenter>.Instance, descriptor, Path.Combine(AppContext.BaseDirectory, "segmentation-standin.onnx"));
+        NullLogger<OnnxSegmenter>.Instance, descriptor, ModelCatalog.Resolve(ModelCatalog.Bundled));
 
     [Fact]
     public void BrightHalfIsPersonAndDarkHalfBackgroundOnTheCpu()
