@@ -77,6 +77,16 @@ public sealed class CompositionTests
     }
 
     [Fact]
+    public void FitMaskLeavesTheBarsClear()
+    {
+        // A 2:1 mask fits a square output in rows 1 and 2; rows 0 and 3 are bars.
+        var mask = new byte[4 * 4];
+        ScalingRules.ScaleMask(Enumerable.Repeat((byte)255, 4 * 2).ToArray(), 4, 2, mask, 4, 4, ScalingMode.Fit);
+
+        Assert.Equal([0, 0, 0, 0, 255, 255, 255, 255, 255, 255, 255, 255, 0, 0, 0, 0], mask);
+    }
+
+    [Fact]
     public void OutputMirrorMirrors()
     {
         var frame = Frame(8, 4, x => new SKColor((byte)(x * 10), 0, 0));

@@ -23,9 +23,9 @@ internal static class ScalingRules
             ScalingMode.Fill => Math.Max((double)outputWidth / sourceWidth, (double)outputHeight / sourceHeight),
             _ => throw new ArgumentOutOfRangeException(nameof(mode)),
         };
-        // The Fit branch crops the source centrally and fills the whole output; for the example
-        // above it crops 1920 by 1920 at top -420.
-        if (mode == ScalingMode.Fit)
+        // The Fill branch crops the source centrally and fills the whole output; for the example
+        // above it crops 1080 by 1080 at left 420.
+        if (mode == ScalingMode.Fill)
         {
             var cropWidth = (float)(outputWidth / scale);
             var cropHeight = (float)(outputHeight / scale);
@@ -35,8 +35,7 @@ internal static class ScalingRules
                 new(0, 0, outputWidth, outputHeight));
         }
 
-        // The Fill branch keeps the full source and centres it, so it can overhang or leave bars
-        // in the output.
+        // The Fit branch keeps the full source and centres it, leaving bars in the output.
         var scaledWidth = (float)(sourceWidth * scale);
         var scaledHeight = (float)(sourceHeight * scale);
         var destinationLeft = (outputWidth - scaledWidth) / 2;

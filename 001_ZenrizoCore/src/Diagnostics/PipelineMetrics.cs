@@ -352,6 +352,11 @@ internal sealed class PipelineMetrics
 
     public void SetThreadPlacement(PipelineStage stage, ThreadPlacementStatus status)
     {
+        if(RecordingSession is PipelineMetrics session && !ReferenceEquals(session, this))
+        {
+            session.SetThreadPlacement(stage, status);
+            return;
+        }
         lock(_gate)
         {
             if(stage == PipelineStage.Segment)
@@ -365,6 +370,11 @@ internal sealed class PipelineMetrics
 
     internal void ResetThreadPlacement()
     {
+        if(RecordingSession is PipelineMetrics session && !ReferenceEquals(session, this))
+        {
+            session.ResetThreadPlacement();
+            return;
+        }
         lock(_gate)
         {
             _segmentPlacement = default;
