@@ -352,15 +352,15 @@ namespace Windows.Win32
         }
 
         /// <inheritdoc cref="ID3D12Device.GetResourceAllocationInfo" />
-        internal static global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this global::Windows.Win32.Graphics.Direct3D12.ID3D12Device @this, uint numResourceDescs, global::System.ReadOnlySpan<global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_DESC> pResourceDescs)
+        internal static global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this global::Windows.Win32.Graphics.Direct3D12.ID3D12Device @this, uint visibleMask, global::System.ReadOnlySpan<global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_DESC> pResourceDescs)
         {
             fixed (global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_DESC* _pResourceDescs = &pResourceDescs.GetPinnableReference())
             {
                 global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_ALLOCATION_INFO _result = default;
                 // The native method writes the structure through the pointer and returns it, so
-                // the caller's copy is read from that pointer. The span length is passed as its
-                // own argument, before numResourceDescs.
-                return *@this.GetResourceAllocationInfo_StructReturn(&_result, (uint)pResourceDescs.Length, numResourceDescs, _pResourceDescs);
+                // the caller's copy is read from that pointer. The span length is passed as the
+                // description count, after visibleMask.
+                return *@this.GetResourceAllocationInfo_StructReturn(&_result, visibleMask, (uint)pResourceDescs.Length, _pResourceDescs);
             }
         }
 
@@ -516,6 +516,10 @@ namespace Windows.Win32
                 {
                     throw new global::System.ArgumentException();
                 }
+                if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
+                {
+                    throw new global::System.ArgumentException();
+                }
                 // The count passed is the length of the last non-empty array among row sizes, row
                 // counts and layouts; the checks above ensure any non-empty ones agree. For
                 // example, 3 layouts with empty row arrays gives a count of 3.
@@ -537,6 +541,10 @@ namespace Windows.Win32
                 }
 
                 if (!pLayouts.IsEmpty && !pRowSizeInBytes.IsEmpty && pLayouts.Length != pRowSizeInBytes.Length)
+                {
+                    throw new global::System.ArgumentException();
+                }
+                if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
                 {
                     throw new global::System.ArgumentException();
                 }

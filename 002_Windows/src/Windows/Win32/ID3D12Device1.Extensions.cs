@@ -215,12 +215,12 @@ internal static class Graphics_Direct3D12_ID3D12Device1_Extensions
             @this.CopyDescriptors((uint)(pDestDescriptorRangeSizes.IsEmpty ? pDestDescriptorRangeStarts.Length : pDestDescriptorRangeSizes.Length), _pDestDescriptorRangeStarts, _pDestDescriptorRangeSizes, (uint)(pSrcDescriptorRangeSizes.IsEmpty ? pSrcDescriptorRangeStarts.Length : pSrcDescriptorRangeSizes.Length), _pSrcDescriptorRangeStarts, _pSrcDescriptorRangeSizes, DescriptorHeapsType);
     }
 
-    internal static unsafe D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this ID3D12Device1 @this, uint numResourceDescs, global::System.ReadOnlySpan<D3D12_RESOURCE_DESC> pResourceDescs)
+    internal static unsafe D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this ID3D12Device1 @this, uint visibleMask, global::System.ReadOnlySpan<D3D12_RESOURCE_DESC> pResourceDescs)
     {
         fixed (D3D12_RESOURCE_DESC* _pResourceDescs = &pResourceDescs.GetPinnableReference())
         {
             D3D12_RESOURCE_ALLOCATION_INFO __result = default;
-            return *@this.GetResourceAllocationInfo_StructReturn(&__result, (uint)pResourceDescs.Length, numResourceDescs, _pResourceDescs);
+            return *@this.GetResourceAllocationInfo_StructReturn(&__result, visibleMask, (uint)pResourceDescs.Length, _pResourceDescs);
         }
     }
 
@@ -346,6 +346,10 @@ internal static class Graphics_Direct3D12_ID3D12Device1_Extensions
         {
             throw new global::System.ArgumentException();
         }
+        if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
+        {
+            throw new global::System.ArgumentException();
+        }
 
         fixed (D3D12_RESOURCE_DESC* _pResourceDesc = &pResourceDesc)
         fixed (D3D12_PLACED_SUBRESOURCE_FOOTPRINT* _pLayouts = &pLayouts.GetPinnableReference())
@@ -363,6 +367,10 @@ internal static class Graphics_Direct3D12_ID3D12Device1_Extensions
         }
 
         if (!pLayouts.IsEmpty && !pRowSizeInBytes.IsEmpty && pLayouts.Length != pRowSizeInBytes.Length)
+        {
+            throw new global::System.ArgumentException();
+        }
+        if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
         {
             throw new global::System.ArgumentException();
         }

@@ -201,12 +201,12 @@ namespace Windows.Win32
             }
         }
 
-        internal static D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this ID3D12Device3 @this, uint numResourceDescs, ReadOnlySpan<D3D12_RESOURCE_DESC> pResourceDescs)
+        internal static D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this ID3D12Device3 @this, uint visibleMask, ReadOnlySpan<D3D12_RESOURCE_DESC> pResourceDescs)
         {
             fixed (D3D12_RESOURCE_DESC* pResourceDescs2 = &pResourceDescs.GetPinnableReference())
             {
                 D3D12_RESOURCE_ALLOCATION_INFO r = default;
-                return *@this.GetResourceAllocationInfo_StructReturn(&r, (uint)pResourceDescs.Length, numResourceDescs, pResourceDescs2);
+                return *@this.GetResourceAllocationInfo_StructReturn(&r, visibleMask, (uint)pResourceDescs.Length, pResourceDescs2);
             }
         }
 
@@ -327,6 +327,8 @@ namespace Windows.Win32
 
                 if (!pLayouts.IsEmpty && !pRowSizeInBytes.IsEmpty && pLayouts.Length != pRowSizeInBytes.Length)
                     throw new ArgumentException();
+                if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
+                    throw new ArgumentException();
 
                 @this.GetCopyableFootprints(pResourceDesc2, FirstSubresource, (uint)(pRowSizeInBytes.IsEmpty ? (pNumRows.IsEmpty ? pLayouts.Length : pNumRows.Length) : pRowSizeInBytes.Length), BaseOffset, pLayouts2, pNumRows2, pRowSizeInBytes2, pTotalBytes2);
             }
@@ -343,6 +345,8 @@ namespace Windows.Win32
                     throw new ArgumentException();
 
                 if (!pLayouts.IsEmpty && !pRowSizeInBytes.IsEmpty && pLayouts.Length != pRowSizeInBytes.Length)
+                    throw new ArgumentException();
+                if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
                     throw new ArgumentException();
 
                 @this.GetCopyableFootprints(pResourceDesc2, FirstSubresource, (uint)(pRowSizeInBytes.IsEmpty ? (pNumRows.IsEmpty ? pLayouts.Length : pNumRows.Length) : pRowSizeInBytes.Length), BaseOffset, pLayouts2, pNumRows2, pRowSizeInBytes2, null);

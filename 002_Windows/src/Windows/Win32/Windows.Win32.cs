@@ -386,9 +386,9 @@ namespace Windows.Win32
 
         /// <summary>Retrieves information about a resource allocation.</summary>
         /// <param name="this">The <see cref="global::Windows.Win32.Graphics.Direct3D12.ID3D12Device2" /> instance this method extends.</param>
-        /// <param name="numResourceDescs">An unsigned integer that represents the number of resource descriptions contained within pResourceDescs.</param>
+        /// <param name="visibleMask">For single-adapter operation, set this to zero; with multiple adapter nodes, a bit for each node that the resource is visible on.</param>
         /// <param name="pResourceDescs">Type: <b>const D3D12_RESOURCE_DESC*</b> <para>A reference to an array of <a href="https://docs.microsoft.com/windows/desktop/api/d3d12/ns-d3d12-d3d12_resource_desc">D3D12_RESOURCE_DESC</a> structures that represent the resource descriptions to query about.</para></param>
-        internal static global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this Windows.Win32.Graphics.Direct3D12.ID3D12Device2 @this, uint numResourceDescs, global::System.ReadOnlySpan<global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_DESC> pResourceDescs)
+        internal static global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_ALLOCATION_INFO GetResourceAllocationInfo(this Windows.Win32.Graphics.Direct3D12.ID3D12Device2 @this, uint visibleMask, global::System.ReadOnlySpan<global::Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_DESC> pResourceDescs)
         {
             // The descriptor span is pinned so that its first element's address stays stable for
             // the call. An empty span passes a null pointer.
@@ -398,9 +398,9 @@ namespace Windows.Win32
                 // which is dereferenced to copy the value out. The local lives only for this
                 // method, so the pointer must not be kept.
                 Windows.Win32.Graphics.Direct3D12.D3D12_RESOURCE_ALLOCATION_INFO __result_local_retVal = default;
-                // pResourceDescs.Length and numResourceDescs are both forwarded, the span length
-                // first, exactly as the underlying signature takes them.
-                return *(@this.GetResourceAllocationInfo_StructReturn(&__result_local_retVal, (uint)pResourceDescs.Length, numResourceDescs, pPResourceDescs));
+                // visibleMask and then the span length as the description count, as the
+                // underlying signature takes them.
+                return *(@this.GetResourceAllocationInfo_StructReturn(&__result_local_retVal, visibleMask, (uint)pResourceDescs.Length, pPResourceDescs));
             }
         }
 
@@ -603,6 +603,10 @@ namespace Windows.Win32
                                 {
                                     throw new global::System.ArgumentException();
                                 }
+                                if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
+                                {
+                                    throw new global::System.ArgumentException();
+                                }
                                 // The subresource count comes from the first non-empty span in the
                                 // order row sizes, row counts, layouts. For example, layouts of 6,
                                 // row counts empty and row sizes empty gives 6. Empty spans are
@@ -641,6 +645,10 @@ namespace Windows.Win32
                                 throw new global::System.ArgumentException();
                             }
                             if (!pLayouts.IsEmpty && !pRowSizeInBytes.IsEmpty && pLayouts.Length != pRowSizeInBytes.Length)
+                            {
+                                throw new global::System.ArgumentException();
+                            }
+                            if (!pNumRows.IsEmpty && !pRowSizeInBytes.IsEmpty && pNumRows.Length != pRowSizeInBytes.Length)
                             {
                                 throw new global::System.ArgumentException();
                             }

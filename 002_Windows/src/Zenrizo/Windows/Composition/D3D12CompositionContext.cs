@@ -80,8 +80,8 @@ internal sealed class D3D12CompositionContext : IDisposable
     internal unsafe void VerifyDevice()
     {
         VerifyOwner();
-        // The result is ignored; the call is made only to probe the device.
-        _ = device!.GetDeviceRemovedReason();
+        // A removed or reset device throws its removal reason, so composition fails and falls back.
+        device!.GetDeviceRemovedReason().ThrowOnFailure();
         // Debug messages are unavailable without the debug layer, while an explicitly attached
         // validation queue is an execution failure that cannot be repaired by software fallback.
         if (debugMessages is null) return;

@@ -166,7 +166,9 @@ internal sealed class OnnxSegmenter(
             // the log. LastError is still updated every time.
             if (++failures % 100 == 1)
                 logger.LogWarning("Segmentation failed: {ErrorCode}; {Detail}", LastError.Code, LastError.TechnicalDetail);
-            return IsFatal(exception.Message) ? SegmentResult.FatalFailure : SegmentResult.TransientFailure;
+            // A frame whose own buffer was already closed fails only that frame.
+            return IsFatal(exception.Message) && (exception as ObjectDisposedException)?.ObjectName != typeof(PixelBuffer).FullName
+                ? SegmentResult.FatalFailure : SegmentResult.TransientFailure;
         }
     }
 

@@ -105,7 +105,7 @@ internal sealed class MfReaderSession : IVideoReaderSession
         uint? rawPrimaries = OptionalUInt32(native, MediaTypeAttributeKeys.VideoPrimaries); VideoPrimaries? primaries = rawPrimaries is uint primariesValue ? (VideoPrimaries)unchecked((int)primariesValue) : null;
         uint? rawTransfer = OptionalUInt32(native, MediaTypeAttributeKeys.TransferFunction); VideoTransferFunction? transfer = rawTransfer is uint transferValue ? (VideoTransferFunction)unchecked((int)transferValue) : null;
         var evidence = new VideoFormatProperties(Format.Extension, subtype, checked((int)nw), checked((int)nh), colour.BitDepth, colour.Primaries ?? primaries, colour.Transfer ?? transfer, 1);
-        if (!VideoFormatGate.Validate(evidence, null).Success) { throw new InvalidOperationException("Native video format changed outside the accepted set."); }
+        if (!VideoFormatGate.Validate(evidence, null).Success || evidence != Format) { throw new InvalidOperationException("Native video format changed outside the accepted set."); }
     }
 
     /// <summary>

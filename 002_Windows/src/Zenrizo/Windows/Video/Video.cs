@@ -145,7 +145,7 @@ internal sealed class MfVideoDecoder : IDisposable
             {
                 wake.WaitOne();
                 bool seekToStart;
-                lock (gate) { if (retired) return; seekToStart = seek; }
+                lock (gate) { if (retired) { pending = false; return; } seekToStart = seek; }
                 VideoReadResult read;
                 try
                 {

@@ -19,7 +19,8 @@ internal unsafe interface IMFAsyncResult
 {
     void GetState([MarshalAs(UnmanagedType.IUnknown)] out object ppunkState);
 
-    void GetStatus();
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    HRESULT GetStatus();
 
     void SetStatus(HRESULT hrStatus);
 
