@@ -182,8 +182,8 @@ internal sealed class MfReaderSession : IVideoReaderSession
     public void Seek()
     {
         // Rewinds to the start. The flush discards samples already queued from the old position.
-        reader.SetCurrentPosition(0);
         reader.Flush(SourceReaderIndex.FirstVideoStream);
+        reader.SetCurrentPosition(0);
     }
     public void Dispose() => reader.Dispose();
 }
