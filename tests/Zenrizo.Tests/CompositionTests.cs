@@ -110,4 +110,16 @@ public sealed class CompositionTests
             new PersonMask(8, 4), BackgroundFrame.Blur, new CompositionSettings { BlurStrength = 101 },
             new CompositedFrame(Profile)));
     }
+
+    [Fact]
+    public void ViewReleasesOnlyTheBufferItAllocated()
+    {
+        var leased = new PixelBuffer(8, 2);
+        new PixelBufferView(leased, 2, 2).Dispose();
+        var owned = new PixelBufferView(2, 2);
+        owned.Dispose();
+
+        Assert.False(leased.Handle.IsClosed);
+        Assert.True(owned.Pixels.Handle.IsClosed);
+    }
 }

@@ -90,6 +90,5 @@ internal sealed class BlurInputPreparation : IDisposable
             return;
         disposed = true;
         reduced.Dispose();
-        reduced.Pixels.Handle.Dispose();
     }
 }

@@ -7,11 +7,13 @@ namespace Zenrizo.Core.Composition;
 internal sealed class PixelBufferView : IDisposable
 {
     /// <summary>
-    /// Allocates a tightly packed buffer, one byte per pixel for Alpha8 and four otherwise.
+    /// Allocates a tightly packed buffer, one byte per pixel for Alpha8 and four otherwise; the
+    /// view owns it and releases it on Dispose.
     /// </summary>
     internal PixelBufferView(int width, int height, SKColorType colourType = SKColorType.Bgra8888)
         : this(new PixelBuffer(checked(width * (colourType == SKColorType.Alpha8 ? 1 : 4)), height), width, height, colourType)
     {
+        ownsPixels = true;
     }
 
     internal PixelBufferView(PixelBuffer pixels, int width, int height, SKColorType colourType = SKColorType.Bgra8888)
@@ -45,12 +47,15 @@ internal sealed class PixelBufferView : IDisposable
         }
     }
 
+    private readonly bool ownsPixels;
+
     internal PixelBuffer Pixels { get; }
     internal SKPixmap Pixmap { get; }
 
     public void Dispose()
     {
         Pixmap.Dispose();
+        if (ownsPixels) Pixels.Handle.Dispose();
         // Keeps the buffer reachable until the pixmap that points into it has been disposed.
         GC.KeepAlive(Pixels);
     }
