@@ -111,18 +111,18 @@ internal static class SharedFrameHeader
         // Validate requires to be zero.
         header.Clear();
         TransportConstants.Magic.CopyTo(header);
-        Write32(header, 4, TransportConstants.ProtocolVersion);
-        Write32(header, 8, TransportConstants.HeaderSize);
-        Write32(header, 12, TransportConstants.DataOffset);
-        Write32(header, 16, TransportConstants.SlotCount);
-        Write32(header, 20, (uint)catalog.SlotCapacity);
-        Write32(header, 24, (uint)profile.Width);
-        Write32(header, 28, (uint)profile.Height);
-        Write32(header, 32, (uint)profile.Stride);
-        Write32(header, 36, TransportConstants.PixelFormatBgra32);
-        Write32(header, 40, (uint)profile.FpsNumerator);
-        Write32(header, 44, (uint)profile.FpsDenominator);
-        Write32(header, 48, producerPid);
+        Write32(header, ProtocolVersionOffset, TransportConstants.ProtocolVersion);
+        Write32(header, HeaderSizeOffset, TransportConstants.HeaderSize);
+        Write32(header, DataOffsetOffset, TransportConstants.DataOffset);
+        Write32(header, SlotCountOffset, TransportConstants.SlotCount);
+        Write32(header, SlotSizeOffset, (uint)catalog.SlotCapacity);
+        Write32(header, WidthOffset, (uint)profile.Width);
+        Write32(header, HeightOffset, (uint)profile.Height);
+        Write32(header, StrideOffset, (uint)profile.Stride);
+        Write32(header, PixelFormatOffset, TransportConstants.PixelFormatBgra32);
+        Write32(header, FpsNumeratorOffset, (uint)profile.FpsNumerator);
+        Write32(header, FpsDenominatorOffset, (uint)profile.FpsDenominator);
+        Write32(header, ProducerPidOffset, producerPid);
         Write64(header, ProducerCreationFileTimeOffset, producerCreationFileTime);
         Write32(header, CatalogByteLengthOffset, (uint)catalog.ByteLength);
         // The catalog goes in before generation and revision, so those two committing fields are
@@ -142,14 +142,14 @@ internal static class SharedFrameHeader
         uint catalogBytes = Read32(header, CatalogByteLengthOffset);
         // The length is bounded before slicing, so a corrupt value cannot reach past the 4096-byte
         // header area.
-        if (catalogBytes < 32u ||
+        if (catalogBytes < OutputModeCatalog.HeaderSize ||
             catalogBytes > 2080u ||
             !OutputModeCatalog.Validate(
                 header.Slice(512, (int)catalogBytes),
                 out int catalogSlotCapacity,
                 out int catalogModeCount) ||
             mappedCapacity < TransportConstants.DataOffset +
-                3L * catalogSlotCapacity)
+                (long)TransportConstants.SlotCount * catalogSlotCapacity)
         {
             return false;
         }
