@@ -176,14 +176,14 @@ namespace Zenrizo.Core.Settings
                 // These slots get their warnings and defaults from the converters, which report
                 // the reader path; a shape repair here would warn a second time. The suffix checks
                 // also cover preset backgrounds.
-                bool repairEnumAsObject = key is "output.backend" or "output.profile"
+                bool handledByConverter = key is "output.backend" or "output.profile"
                     or "camera.captureMode" or "camera.modeSelection"
                     or "processing.inference" or "processing.qualityMode"
                     or "processing.composition" or "processing.adapterIndex"
                     or "logging.level" or "feed.scaling"
                     || key.EndsWith("background.mode", StringComparison.Ordinal)
                     || key.EndsWith("background.scaling", StringComparison.Ordinal);
-                if (repairEnumAsObject)
+                if (handledByConverter)
                 {
                     continue;
                 }
@@ -322,11 +322,11 @@ namespace Zenrizo.Core.Settings
                         // A defined name is still refused for BackgroundMode.Neutral and for any
                         // LogLevel outside Debug through Error; those values warn and fall back
                         // like unknown names.
-                        bool neutral = objectType != typeof(BackgroundMode) ||
+                        bool acceptedMode = objectType != typeof(BackgroundMode) ||
                             (BackgroundMode)value != BackgroundMode.Neutral;
-                        bool logLevel = objectType != typeof(LogLevel) ||
+                        bool acceptedLogLevel = objectType != typeof(LogLevel) ||
                             (LogLevel)value is LogLevel.Debug or LogLevel.Information or LogLevel.Warning or LogLevel.Error;
-                        if (neutral && logLevel)
+                        if (acceptedMode && acceptedLogLevel)
                         {
                             return value;
                         }
