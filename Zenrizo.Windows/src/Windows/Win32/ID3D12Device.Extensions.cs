@@ -78,7 +78,7 @@ namespace Windows.Win32
                 // left over. Without it each call would leak one reference.
                 if (_ppvDevice_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvDevice_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvDevice_native);
                 }
             }
         }
@@ -155,7 +155,7 @@ namespace Windows.Win32
                 // path.
                 if (_ppCommandQueue_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppCommandQueue_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppCommandQueue_native);
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace Windows.Win32
             {
                 if (_ppCommandAllocator_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppCommandAllocator_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppCommandAllocator_native);
                 }
             }
         }
@@ -201,7 +201,7 @@ namespace Windows.Win32
             {
                 if (_ppPipelineState_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppPipelineState_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppPipelineState_native);
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace Windows.Win32
             {
                 if (_ppPipelineState_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppPipelineState_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppPipelineState_native);
                 }
             }
         }
@@ -248,7 +248,7 @@ namespace Windows.Win32
             {
                 if (_ppCommandList_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppCommandList_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppCommandList_native);
                 }
             }
         }
@@ -284,7 +284,7 @@ namespace Windows.Win32
             {
                 if (_ppvHeap_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvHeap_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvHeap_native);
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace Windows.Win32
             {
                 if (_ppvRootSignature_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvRootSignature_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvRootSignature_native);
                 }
             }
         }
@@ -393,7 +393,7 @@ namespace Windows.Win32
             {
                 if (_ppvHeap_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvHeap_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvHeap_native);
                 }
             }
         }
@@ -435,7 +435,7 @@ namespace Windows.Win32
                     NTHandle.DangerousRelease();
                 if (_ppvObj_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvObj_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvObj_native);
                 }
             }
         }
@@ -490,7 +490,7 @@ namespace Windows.Win32
             {
                 if (_ppFence_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppFence_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppFence_native);
                 }
             }
         }
@@ -573,7 +573,7 @@ namespace Windows.Win32
             {
                 if (_ppvHeap_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvHeap_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvHeap_native);
                 }
             }
         }
@@ -598,7 +598,7 @@ namespace Windows.Win32
             {
                 if (_ppvCommandSignature_native is not null)
                 {
-                    var __refcount = global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvCommandSignature_native);
+                    global::System.Runtime.InteropServices.Marshal.Release((nint)_ppvCommandSignature_native);
                 }
             }
         }
