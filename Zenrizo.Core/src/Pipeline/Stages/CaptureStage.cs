@@ -66,12 +66,12 @@ internal sealed class CaptureStage
             }
 
             context.Metrics.RecordCaptureArrival();
-            var elapsed = context.TimeProvider.GetTimestamp();
+            var timestamp = context.TimeProvider.GetTimestamp();
             // A zero timestamp means the adapter gave none; the host tick count is converted to
             // 100 ns units, so 2 s at a frequency of 1,000,000 gives 20,000,000.
             if (frame.CaptureTimestamp == 0)
                 frame.CaptureTimestamp =
-                    (long)(elapsed / (double)context.TimeProvider.TimestampFrequency * 10_000_000);
+                    (long)(timestamp / (double)context.TimeProvider.TimestampFrequency * 10_000_000);
             frame.SequenceNumber = ++sequence;
 
             // The preferred profile owns the capture-credit cadence, so no
@@ -81,9 +81,9 @@ internal sealed class CaptureStage
             // This is the cost of one frame in tick-times-numerator units: frequency times the
             // frame-rate denominator. The budget caps at two frames so at most one extra frame can
             // pass in a burst.
-            var elapsedTicks = (Int128)context.TimeProvider.TimestampFrequency *
+            var frameTicks = (Int128)context.TimeProvider.TimestampFrequency *
                                preferred.FpsDenominator;
-            var maximumTicks = elapsedTicks * 2;
+            var maximumTicks = frameTicks * 2;
             if (!initialized)
             {
                 // The first frame starts with a full two-frame budget, so it is never dropped.
@@ -92,20 +92,20 @@ internal sealed class CaptureStage
             }
             else
             {
-                var backwardTicks = (Int128)elapsed - lastObserved;
+                var elapsedTicks = (Int128)timestamp - lastObserved;
                 // Credit grows by elapsed ticks times the frame-rate numerator. At 30/1 and a
                 // frequency of 1,000,000, each 33,334 ticks adds about one frame. A clock that
                 // stands still or steps back adds nothing.
-                if (backwardTicks > 0)
+                if (elapsedTicks > 0)
                     credit = Int128.Min(
                         maximumTicks,
-                        credit + backwardTicks * preferred.FpsNumerator);
+                        credit + elapsedTicks * preferred.FpsNumerator);
             }
-            lastObserved = elapsed;
+            lastObserved = timestamp;
 
             // Frames arriving faster than the preferred rate find too little credit and are
             // dropped.
-            if (credit < elapsedTicks)
+            if (credit < frameTicks)
             {
                 frame.Return();
                 context.Metrics.RecordDrop(
@@ -113,7 +113,7 @@ internal sealed class CaptureStage
                     PipelineDropCause.CaptureDecimated);
                 return;
             }
-            credit -= elapsedTicks;
+            credit -= frameTicks;
 
             // When the feed is replaced, framing is skipped and the frame goes straight to
             // segmentation.
