@@ -93,7 +93,7 @@ internal sealed class SyntheticFeedSource : IVideoSource
             // This period only sizes the wakeups; emission itself is decided by the exact rational
             // deadlines in Tick.
             var tickPeriod = TimeSpan.FromTicks(
-                TimeSpan.TicksPerSecond * (long)profile.FpsDenominator / profile.FpsNumerator);
+                TimeSpan.TicksPerSecond * profile.FpsDenominator / profile.FpsNumerator);
             _ticking = _scheduler.Start(Tick, tickPeriod);
         }
 
