@@ -71,7 +71,7 @@ internal sealed class CaptureStage
             // 100 ns units, so 2 s at a frequency of 1,000,000 gives 20,000,000.
             if (frame.CaptureTimestamp == 0)
                 frame.CaptureTimestamp =
-                    (long)(timestamp / (double)context.TimeProvider.TimestampFrequency * 10_000_000);
+                    (long)(timestamp / (double)context.TimeProvider.TimestampFrequency * TimeSpan.TicksPerSecond);
             frame.SequenceNumber = ++sequence;
 
             // The preferred profile owns the capture-credit cadence, so no
