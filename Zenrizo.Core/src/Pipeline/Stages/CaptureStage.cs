@@ -82,7 +82,7 @@ internal sealed class CaptureStage
             // frame-rate denominator. The budget caps at two frames so at most one extra frame can
             // pass in a burst.
             var frameTicks = (Int128)context.TimeProvider.TimestampFrequency *
-                               preferred.FpsDenominator;
+                             preferred.FpsDenominator;
             var maximumTicks = frameTicks * 2;
             if (!initialized)
             {
