@@ -54,7 +54,7 @@ internal static class MaskBlend
             for (; offset <= length - Vector256<byte>.Count; offset += Vector256<byte>.Count)
             {
                 var maskWord = Vector128.CreateScalar(Unsafe.ReadUnaligned<ulong>(
-                    ref Unsafe.As<byte, byte>(ref Unsafe.Add(ref maskReference, offset / 4)))).AsByte();
+                    ref Unsafe.Add(ref maskReference, offset / 4))).AsByte();
                 var expanded = Vector256.Create(maskWord, maskWord);
                 var permuted = Avx2.Shuffle(expanded, broadcastMask);
                 var value = Vector256.LoadUnsafe(ref foregroundReference, (nuint)offset);
@@ -97,7 +97,7 @@ internal static class MaskBlend
             for (; offset <= length - Vector128<byte>.Count; offset += Vector128<byte>.Count)
             {
                 var word = Vector128.CreateScalar(Unsafe.ReadUnaligned<uint>(
-                    ref Unsafe.As<byte, byte>(ref Unsafe.Add(ref maskReference, offset / 4)))).AsByte();
+                    ref Unsafe.Add(ref maskReference, offset / 4))).AsByte();
                 // Spreads four mask bytes across sixteen, one per channel of four pixels.
                 var expanded = Ssse3.Shuffle(word, BroadcastFirstFour);
                 var value = Vector128.LoadUnsafe(ref foregroundReference, (nuint)offset);
