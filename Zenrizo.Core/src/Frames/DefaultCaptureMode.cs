@@ -67,14 +67,13 @@ internal static class DefaultCaptureMode
     {
         // Lower cost means a cheaper conversion to BGRA; unknown subtypes rank last, and matching
         // ignores case.
-        int cost = subtype.ToUpperInvariant() switch
+        return subtype.ToUpperInvariant() switch
         {
             "BGRA8" or "ARGB32" or "RGB32" => 0,
             "NV12" => 1,
             "YUY2" => 2,
             _ => 3,
         };
-        return cost;
     }
 
     internal static bool FitsTarget(ColorCaptureMode mode) =>
