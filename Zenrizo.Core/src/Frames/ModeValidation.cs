@@ -1,4 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
+using Zenrizo.Core.Pipeline;
+using Zenrizo.Core.Transport;
 
 namespace Zenrizo.Core.Frames;
 
@@ -168,10 +170,10 @@ internal static class ModeValidation
         long frame = profile.ByteLength;
         // The factors five, three and the mask's eight bytes per pixel are fixed counts; changing
         // them changes every caller's budget.
-        long captured = checked(frame * 5);
-        long mask = checked((long)profile.Width * profile.Height * 2 * 4);
-        long composited = checked(frame * 3);
-        long ring = checked((long)capacity * 3);
+        long captured = checked(frame * PipelinePools.CapturedCapacity);
+        long mask = checked((long)profile.Width * profile.Height * 2 * PipelinePools.MaskCapacity);
+        long composited = checked(frame * PipelinePools.CompositedCapacity);
+        long ring = checked((long)capacity * TransportConstants.SlotCount);
         return new ModeStorageEstimate(
             frame,
             captured,
@@ -179,6 +181,6 @@ internal static class ModeValidation
             composited,
             capacity,
             ring,
-            checked(ring + 4096));
+            checked(ring + TransportConstants.DataOffset));
     }
 }
