@@ -122,16 +122,16 @@ internal sealed class MaskPostProcessor
         {
             var position = Math.Clamp((y + 0.5f) / Constants.QuarterScale - 0.5f, 0, _quarterHeight - 1);
             var quarterY = (int)position; _topRow[y] = quarterY * _quarterWidth; _bottomRow[y] = Math.Min(quarterY + 1, _quarterHeight - 1) * _quarterWidth; _fractionY[y] = position - quarterY;
-            for (var offset = -5; offset <= 5; offset++)
+            for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++)
             {
-                _featherRows[y * _kernel.Length + offset + 5] = Math.Clamp(y + offset, 0, height - 1) * width;
+                _featherRows[y * _kernel.Length + offset + Constants.FeatherRadius] = Math.Clamp(y + offset, 0, height - 1) * width;
             }
         }
         var sum = 0.0;
-        for (var offset = -5; offset <= 5; offset++)
+        for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++)
         {
             var weight = Math.Exp(-(offset * offset) / (2 * Constants.FeatherSigma * Constants.FeatherSigma));
-            _kernel[offset + 5] = (float)weight; sum += weight;
+            _kernel[offset + Constants.FeatherRadius] = (float)weight; sum += weight;
         }
         for (var index = 0; index < _kernel.Length; index++)
         {
@@ -382,22 +382,22 @@ internal sealed class MaskPostProcessor
     [MethodImpl(MethodImplOptions.AggressiveOptimization)]
     private void ExpandBandAvx2()
     {
-        const int radius = 6; var scratch = _bandScratch;
+        const int radius = Constants.FeatherBand; var scratch = _bandScratch;
         for (var y = 0; y < _height; y++)
         {
             if (!_rowHasBand0[y]) { continue; }
             var row = y * _width;
             // Expand the 8-bit row by a horizontal OR on a zero-padded copy.
             // The copy keeps unaligned edge accesses inside the array.
-            Array.Clear(_padRow, 0, 8);
-            Array.Copy(_band0, row, _padRow, 8, _width);
-            Array.Clear(_padRow, 8 + _width, _padRow.Length - 8 - _width);
+            Array.Clear(_padRow, 0, PadRowLead);
+            Array.Copy(_band0, row, _padRow, PadRowLead, _width);
+            Array.Clear(_padRow, PadRowLead + _width, _padRow.Length - PadRowLead - _width);
             for (var x = 0; x < _width; x += 32)
             {
-                var merged = Load(_padRow, 8 + x - radius);
+                var merged = Load(_padRow, PadRowLead + x - radius);
                 for (var offset = -radius + 1; offset <= radius; offset++)
                 {
-                    merged |= Load(_padRow, 8 + x + offset);
+                    merged |= Load(_padRow, PadRowLead + x + offset);
                 }
                 if (x + 32 <= _width)
                 {
@@ -452,11 +452,11 @@ internal sealed class MaskPostProcessor
             if (!_rowHasBand[y]) { continue; }
             var row = y * _width;
             int x = 0;
-            for (; x < Math.Min(5, _width); x++)
+            for (; x < Math.Min(Constants.FeatherRadius, _width); x++)
             {
                 _blurHorizontal[row + x] = HorizontalScalar(row, x);
             }
-            for (; x + 8 + 5 <= _width; x += 8)
+            for (; x + 8 + Constants.FeatherRadius <= _width; x += 8)
             {
                 var keep = OutsideBand(_band, row + x);
                 if (Avx.MoveMask(keep) == 0xff)
@@ -465,9 +465,9 @@ internal sealed class MaskPostProcessor
                     continue;
                 }
                 var blurred = Vector256<float>.Zero;
-                for (var offset = -5; offset <= 5; offset++)
+                for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++)
                 {
-                    blurred = Avx.Add(blurred, Avx.Multiply(Load(_smoothed, row + x + offset), Vector256.Create(_kernel[offset + 5])));
+                    blurred = Avx.Add(blurred, Avx.Multiply(Load(_smoothed, row + x + offset), Vector256.Create(_kernel[offset + Constants.FeatherRadius])));
                 }
                 Store(Avx.BlendVariable(blurred, Load(_smoothed, row + x), keep), _blurHorizontal, row + x);
             }
@@ -485,9 +485,9 @@ internal sealed class MaskPostProcessor
             return _smoothed[row + x];
         }
         var blurred = 0f;
-        for (var offset = -5; offset <= 5; offset++)
+        for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++)
         {
-            blurred += _smoothed[row + Math.Clamp(x + offset, 0, _width - 1)] * _kernel[offset + 5];
+            blurred += _smoothed[row + Math.Clamp(x + offset, 0, _width - 1)] * _kernel[offset + Constants.FeatherRadius];
         }
         return blurred;
     }
@@ -864,13 +864,13 @@ internal sealed class MaskPostProcessor
                     continue;
                 }
                 var value = 0f;
-                if (x >= 5 && x < _width - 5)
+                if (x >= Constants.FeatherRadius && x < _width - Constants.FeatherRadius)
                 {
-                    for (var offset = -5; offset <= 5; offset++) { value += _smoothed[index + offset] * _kernel[offset + 5]; }
+                    for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++) { value += _smoothed[index + offset] * _kernel[offset + Constants.FeatherRadius]; }
                 }
                 else
                 {
-                    for (var offset = -5; offset <= 5; offset++) { value += _smoothed[row + Math.Clamp(x + offset, 0, _width - 1)] * _kernel[offset + 5]; }
+                    for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++) { value += _smoothed[row + Math.Clamp(x + offset, 0, _width - 1)] * _kernel[offset + Constants.FeatherRadius]; }
                 }
                 _blurHorizontal[index] = value;
             }
@@ -887,9 +887,9 @@ internal sealed class MaskPostProcessor
                 if (_band[index] != 0)
                 {
                     value = 0;
-                    for (var offset = -5; offset <= 5; offset++)
+                    for (var offset = -Constants.FeatherRadius; offset <= Constants.FeatherRadius; offset++)
                     {
-                        value += _blurHorizontal[_featherRows[indexBase + offset + 5] + x] * _kernel[offset + 5];
+                        value += _blurHorizontal[_featherRows[indexBase + offset + Constants.FeatherRadius] + x] * _kernel[offset + Constants.FeatherRadius];
                     }
                 }
                 final[index] = (byte)Math.Clamp((int)MathF.Round(value), 0, 255);
@@ -901,7 +901,7 @@ internal sealed class MaskPostProcessor
 
     private void ExpandBand()
     {
-        const int radius = 6;
+        const int radius = Constants.FeatherBand;
         for (var y = 0; y < _height; y++)
         {
             var row = y * _width; var count = 0;
