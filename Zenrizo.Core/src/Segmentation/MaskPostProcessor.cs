@@ -496,7 +496,7 @@ internal sealed class MaskPostProcessor
     private double FeatherVerticalAvx2(Span<byte> final)
     {
         ref var destination = ref MemoryMarshal.GetReference(final);
-        var sign = Vector256.Create((sbyte)sbyte.MinValue);
+        var sign = Vector256.Create(sbyte.MinValue);
         long foreground = 0;
         var taps = _kernel.Length;
         for (var y = 0; y < _height; y++)
