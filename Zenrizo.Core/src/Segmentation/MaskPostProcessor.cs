@@ -315,11 +315,11 @@ internal sealed class MaskPostProcessor
             var row = y * _width;
             var top = _topRow[y] / _quarterWidth * _width; var bottom = _bottomRow[y] / _quarterWidth * _width;
             var fractionY = _fractionY[y]; var inverseY = 1 - fractionY;
-            var vf = Vector256.Create(fractionY); var vg = Vector256.Create(inverseY);
+            var fractionYVector = Vector256.Create(fractionY); var inverseYVector = Vector256.Create(inverseY);
             var spatial = !first && !reuse;
             if (spatial) { PrepareAlphaTileRow(y); }
             Vector256<float> startA = default, slopeA = default, startB = default, slopeB = default;
-            var packedZero = Vector256<byte>.Zero;
+            var packedBands = Vector256<byte>.Zero;
             var x = 0;
             for (; x + 32 <= _width; x += 32)
             {
@@ -330,7 +330,7 @@ internal sealed class MaskPostProcessor
                 }
                 Vector256<int> PackTile(int i, Vector256<float> start, Vector256<float> slope)
                 {
-                    var estimate = Avx.Add(Avx.Multiply(Load(_rowH, top + i), vg), Avx.Multiply(Load(_rowH, bottom + i), vf));
+                    var estimate = Avx.Add(Avx.Multiply(Load(_rowH, top + i), inverseYVector), Avx.Multiply(Load(_rowH, bottom + i), fractionYVector));
                     var smoothed = estimate;
                     if (!first)
                     {
@@ -344,9 +344,9 @@ internal sealed class MaskPostProcessor
                 }
                 var packed = Avx2.And(PackSigned(PackTile(x, startA, slopeA), PackTile(x + 8, startA, slopeA), PackTile(x + 16, startB, slopeB), PackTile(x + 24, startB, slopeB)), one);
                 Store(packed, _band0, row + x);
-                packedZero = Avx2.Or(packedZero, packed);
+                packedBands = Avx2.Or(packedBands, packed);
             }
-            var bandInRow = !Avx.TestZ(packedZero, packedZero);
+            var bandInRow = !Avx.TestZ(packedBands, packedBands);
             for (; x < _width; x++)
             {
                 var estimate = _rowH[top + x] * inverseY + _rowH[bottom + x] * fractionY;
