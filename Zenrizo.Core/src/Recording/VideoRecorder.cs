@@ -207,7 +207,7 @@ internal sealed class VideoRecorder
                 var lastVersion = -1L;
                 while (true)
                 {
-                    long active;
+                    long frameIndex;
                     long presentation;
                     long duration;
                     lock (gate)
@@ -228,19 +228,19 @@ internal sealed class VideoRecorder
 
                         // Converts active time to a frame index with decimal math to avoid
                         // overflow; at 30/1 fps, 1.5 s (15,000,000 ticks) gives index 45.
-                        active = (long)(((decimal)(stopping ? elapsed.Ticks
+                        frameIndex = (long)(((decimal)(stopping ? elapsed.Ticks
                             : state == RecordingState.Recording ? ActiveElapsed().Ticks : 0)
                             * outputProfile.FpsNumerator) / (10000000m * outputProfile.FpsDenominator));
                         if (stopping)
                         {
                             // When stopping, the index never goes back behind the next expected
                             // one, keeping timestamps increasing.
-                            active = Math.Max(active, nextIndex);
+                            frameIndex = Math.Max(frameIndex, nextIndex);
                         }
 
                         // Polls every 10 ms while waiting, so countdown expiry is noticed even
                         // without a pulse.
-                        if (!stopping && (state != RecordingState.Recording || !hasFrame || active < nextIndex))
+                        if (!stopping && (state != RecordingState.Recording || !hasFrame || frameIndex < nextIndex))
                         {
                             Monitor.Wait(gate, 10);
                             continue;
@@ -252,16 +252,16 @@ internal sealed class VideoRecorder
                         {
                             start = clock.GetTimestamp();
                             pausedTicks = 0;
-                            active = 0;
+                            frameIndex = 0;
                         }
 
-                        presentation = FrameTime(active, outputProfile);
+                        presentation = FrameTime(frameIndex, outputProfile);
                         // Duration is taken as the difference of rounded times so consecutive
                         // frames tile exactly; at 30000/1001 fps frame 0 starts at 0 and lasts
                         // 333,666 ticks.
-                        duration = FrameTime(active + 1, outputProfile) - presentation;
+                        duration = FrameTime(frameIndex + 1, outputProfile) - presentation;
                         latest!.CopyTo(buffer.AsSpan());
-                        nextIndex = active + 1;
+                        nextIndex = frameIndex + 1;
                         lastVersion = frameVersion;
                     }
 
