@@ -194,7 +194,7 @@ internal sealed class OnnxSegmenter(
         if (!SourcePixmap(frame.Pixels).ScalePixels(modelPixmap!, new SKSamplingOptions(SKFilterMode.Linear, SKMipmapMode.None)))
             throw new InvalidOperationException("Preprocessing resize failed.");
         var pixels = new ReadOnlySpan<byte>((void*)modelBitmap!.GetPixels(), checked(model.InputWidth * model.InputHeight * 4));
-        var pixels2 = model.InputWidth * model.InputHeight;
+        var pixelCount = model.InputWidth * model.InputHeight;
         // Skia's Bgra8888 stores bytes as B, G, R, A. For an Rgb model redOffset is 2 and
         // blueOffset 0; otherwise channel 0 is read first and the channels stay in stored order.
         var redOffset = model.Channels == ModelChannelOrder.Rgb ? 2 : 0;
@@ -205,8 +205,8 @@ internal sealed class OnnxSegmenter(
         {
             // NCHW keeps each channel as a full plane. For a 4-pixel input green starts at index 4
             // and blue at index 8.
-            var red = 0; var green = pixels2; var blue = pixels2 * 2;
-            for (var i = 0; i < pixels2; i++, red++, green++, blue++)
+            var red = 0; var green = pixelCount; var blue = pixelCount * 2;
+            for (var i = 0; i < pixelCount; i++, red++, green++, blue++)
             {
                 var p = i * 4; input[red] = (pixels[p + redOffset] * scale) - mean;
                 input[green] = (pixels[p + 1] * scale) - mean;
@@ -215,7 +215,7 @@ internal sealed class OnnxSegmenter(
         }
         else
         {
-            for (var i = 0; i < pixels2; i++)
+            for (var i = 0; i < pixelCount; i++)
             {
                 // NHWC interleaves three floats per pixel, so pixel 2 writes indices 6, 7 and 8.
                 var p = i * 4; var o = i * 3;
