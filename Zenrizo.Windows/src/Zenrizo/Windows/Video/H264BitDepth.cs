@@ -78,7 +78,7 @@ internal static class H264BitDepth
                 bits.Skip(4);
                 // Colour primaries 9 means BT.2020. Transfer 16 means PQ and 18 means HLG. Any
                 // other code leaves the value null, so the container attribute can fill it.
-                if (bits.Read(1) != 0) { int source = bits.Read(8); int function = bits.Read(8); bits.Skip(8); if (source == 9) { primaries = VideoPrimaries.Bt2020; } if (function == 16) { transfer = VideoTransferFunction.PQ; } else if (function == 18) { transfer = VideoTransferFunction.Hlg; } }
+                if (bits.Read(1) != 0) { int primariesCode = bits.Read(8); int transferCode = bits.Read(8); bits.Skip(8); if (primariesCode == 9) { primaries = VideoPrimaries.Bt2020; } if (transferCode == 16) { transfer = VideoTransferFunction.PQ; } else if (transferCode == 18) { transfer = VideoTransferFunction.Hlg; } }
             }
             if (bits.Read(1) != 0) { bits.Ue(); bits.Ue(); }
             if (bits.Read(1) != 0) { bits.Skip(32); bits.Skip(32); bits.Skip(1); }
