@@ -256,10 +256,9 @@ internal sealed class VideoBackgroundSource : IPreparedVideoBackgroundSource
             // No new read while paused (except during prefill or a pending seek), after end of
             // stream without a seek, or with no free slot.
             if ((clock.IsPaused && !preparing && !seekPending) || (eos && !seekPending) || FindWritable() is null) return;
-            var seek = seekPending;
             // seekPending clears only once the decoder accepts the read; otherwise the seek is
             // retried on the next pump.
-            if (decoder.RequestRead(seek)) seekPending = false;
+            if (decoder.RequestRead(seekPending)) seekPending = false;
         }
     }
 
