@@ -80,13 +80,13 @@ internal static class CameraModeCapabilities {
 
         // Unrecognised subtypes skip the layout check and are still accepted with their raw
         // subtype string.
-        ModePixelFormat? format32 = format.Subtype.ToUpperInvariant() switch {
+        ModePixelFormat? knownFormat = format.Subtype.ToUpperInvariant() switch {
             "YUY2" => ModePixelFormat.Yuy2,
             "NV12" => ModePixelFormat.Nv12,
             "I420" or "IYUV" => ModePixelFormat.I420,
             _ => null
         };
-        if (format32 is { } pixelFormat
+        if (knownFormat is { } pixelFormat
             && !ModeValidation.TryGetLayout(profile, pixelFormat, out _, out rejection)) {
             reason = rejection.Message;
             return false;

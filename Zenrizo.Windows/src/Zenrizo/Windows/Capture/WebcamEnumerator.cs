@@ -37,7 +37,7 @@ internal sealed class WebcamEnumerator
         ArgumentException.ThrowIfNullOrWhiteSpace(deviceId);
         cancellationToken.ThrowIfCancellationRequested();
         CancellationTokenSource stop;
-        Task<CameraModeProbeResult> recovery;
+        Task<CameraModeProbeResult> probeTask;
         lock (this.probeGate)
         {
             Task<CameraModeProbeResult>? previous = this.probe;
@@ -52,10 +52,10 @@ internal sealed class WebcamEnumerator
             // The probe runs on the pool and is stored before any await, so a second caller sees
             // it as running. Its own token source is disposed by ProbeOwnedAsync, not here.
             this.probe = previous = Task.Run(() => this.ProbeOwnedAsync(deviceId, stop));
-            recovery = previous;
+            probeTask = previous;
             // Reads Exception of a faulted probe so a probe abandoned after a timeout or cancel
             // does not surface as an unobserved task exception.
-            _ = recovery.ContinueWith(
+            _ = probeTask.ContinueWith(
                 task => _ = task.Exception,
                 CancellationToken.None,
                 TaskContinuationOptions.ExecuteSynchronously | TaskContinuationOptions.NotOnCanceled | TaskContinuationOptions.NotOnRanToCompletion,
@@ -66,7 +66,7 @@ internal sealed class WebcamEnumerator
             // Only the wait is bounded: on timeout the probe keeps running until it sees the
             // cancelled token, and until then ProbeCompletion is incomplete and new probes are
             // refused.
-            return await recovery.WaitAsync(ProbeTimeout, this.clock, cancellationToken).ConfigureAwait(false);
+            return await probeTask.WaitAsync(ProbeTimeout, this.clock, cancellationToken).ConfigureAwait(false);
         }
         catch (TimeoutException exception)
         {
