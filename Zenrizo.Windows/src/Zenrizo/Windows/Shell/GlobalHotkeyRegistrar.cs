@@ -221,14 +221,14 @@ internal sealed class GlobalHotkeyRegistrar : IDisposable
         {
             fixed (char* nativeClassName = className)
             {
-                var window = new WNDCLASSEXW
+                var windowClass = new WNDCLASSEXW
                 {
                     cbSize = (uint)Marshal.SizeOf<WNDCLASSEXW>(),
                     lpfnWndProc = _windowProcedure,
                     hInstance = instance,
                     lpszClassName = nativeClassName
                 };
-                classAtom = PInvoke.RegisterClassEx(window);
+                classAtom = PInvoke.RegisterClassEx(windowClass);
             }
 
             if (classAtom == 0)
