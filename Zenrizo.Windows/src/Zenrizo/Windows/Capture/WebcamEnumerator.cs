@@ -51,8 +51,7 @@ internal sealed class WebcamEnumerator
             stop = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
             // The probe runs on the pool and is stored before any await, so a second caller sees
             // it as running. Its own token source is disposed by ProbeOwnedAsync, not here.
-            this.probe = previous = Task.Run(() => this.ProbeOwnedAsync(deviceId, stop));
-            probeTask = previous;
+            this.probe = probeTask = Task.Run(() => this.ProbeOwnedAsync(deviceId, stop));
             // Reads Exception of a faulted probe so a probe abandoned after a timeout or cancel
             // does not surface as an unobserved task exception.
             _ = probeTask.ContinueWith(
