@@ -325,7 +325,7 @@ internal sealed class GlobalHotkeyRegistrar : IDisposable
 
         if (message == HotkeyMessage)
         {
-            int id = unchecked((int)(nuint)wParam.Value);
+            int id = unchecked((int)wParam.Value);
             // Ignores activations for ids no longer registered, which can still be in the queue
             // after an unregister.
             if (_registered.Contains(id))
