@@ -97,7 +97,9 @@ public sealed class PipelineRunTests
     [Fact]
     public void FailingSegmenterFaultsTheRunWhileThePlaceholderIsCommitted()
     {
-        using var run = new Run(new FailingSegmenter(), failureThreshold: 4);
+        // Fifteen failures take half a second of the feed, so compose commits the placeholder
+        // before the run faults and stops committing.
+        using var run = new Run(new FailingSegmenter(), failureThreshold: 15);
 
         Assert.True(run.Faulted.Task.Wait(TimeSpan.FromSeconds(10)));
 

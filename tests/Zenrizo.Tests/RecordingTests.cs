@@ -42,14 +42,21 @@ public sealed class RecordingTests
     private static void Until(Func<bool> condition) =>
         Assert.True(SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10)));
 
+    private void UntilWritten(int count) =>
+        Until(() => { lock (writer!.Frames) return writer.Frames.Count == count; });
+
+    /// <summary>
+    /// Offers each frame before the clock moves one frame on, so the recorder writes exactly that
+    /// frame and never repeats one on its own while the test waits.
+    /// </summary>
     private void OfferFrames(int count)
     {
         for (var i = 0; i < count; i++)
         {
             var expected = writer!.Frames.Count + 1;
             recorder.Offer(new CompositedFrame(Profile));
-            Until(() => { lock (writer.Frames) return writer.Frames.Count == expected; });
             clock.Advance(FramePeriod);
+            UntilWritten(expected);
         }
     }
 
@@ -62,8 +69,11 @@ public sealed class RecordingTests
         recorder.Offer(new CompositedFrame(Profile));
         clock.Advance(TimeSpan.FromSeconds(3));
         Until(() => recorder.Status.State == RecordingState.Recording);
+        // The frame offered during the countdown is dropped; the first one offered now is written at once.
+        recorder.Offer(new CompositedFrame(Profile));
+        UntilWritten(1);
 
-        OfferFrames(4);
+        OfferFrames(3);
         await recorder.StopAsync();
 
         Assert.Equal(Enumerable.Range(0, 4).Select(i => VideoRecorder.FrameTime(i, Profile)), writer!.Frames.Select(f => f.Time));
@@ -81,7 +91,9 @@ public sealed class RecordingTests
         Until(() => recorder.Status.State == RecordingState.Countdown);
         clock.Advance(TimeSpan.FromSeconds(3));
         Until(() => recorder.Status.State == RecordingState.Recording);
-        OfferFrames(2);
+        recorder.Offer(new CompositedFrame(Profile));
+        UntilWritten(1);
+        OfferFrames(1);
 
         recorder.TogglePause();
         clock.Advance(TimeSpan.FromSeconds(10));
