@@ -1,6 +1,6 @@
 namespace Zenrizo.Core.Diagnostics;
 
-// Runtime evidence that segment scheduling held for these frames (S-PROC-7).
+// Runtime evidence that segment scheduling held for these frames.
 // Counts are kind-bucketed — not per-label — so the payload stays
 // constant-size: a nested pipeline yields more labels but no more cardinality.
 //
