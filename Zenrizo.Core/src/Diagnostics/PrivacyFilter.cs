@@ -70,15 +70,15 @@ internal static class PrivacyFilter
         // component kept.
         if(lastSeparator < 0 || lastSeparator == tail.Length - 1)
             return "<user>";
-        string firstChild = tail[(lastSeparator + 1)..];
+        string lastComponent = tail[(lastSeparator + 1)..];
         // A well-known library folder as last component is dropped too; e.g. \Projects\app.log
         // becomes <user>\app.log.
-        return firstChild.Equals("Desktop", StringComparison.OrdinalIgnoreCase)
-            || firstChild.Equals("Documents", StringComparison.OrdinalIgnoreCase)
-            || firstChild.Equals("Pictures", StringComparison.OrdinalIgnoreCase)
-            || firstChild.Equals("Videos", StringComparison.OrdinalIgnoreCase)
-            || firstChild.Equals("Downloads", StringComparison.OrdinalIgnoreCase)
-            || firstChild.Equals("OneDrive", StringComparison.OrdinalIgnoreCase)
+        return lastComponent.Equals("Desktop", StringComparison.OrdinalIgnoreCase)
+            || lastComponent.Equals("Documents", StringComparison.OrdinalIgnoreCase)
+            || lastComponent.Equals("Pictures", StringComparison.OrdinalIgnoreCase)
+            || lastComponent.Equals("Videos", StringComparison.OrdinalIgnoreCase)
+            || lastComponent.Equals("Downloads", StringComparison.OrdinalIgnoreCase)
+            || lastComponent.Equals("OneDrive", StringComparison.OrdinalIgnoreCase)
             ? "<user>" : "<user>" + tail[lastSeparator..];
     }
 
