@@ -90,8 +90,8 @@ internal sealed record MetricsSnapshot(
             + $" session.event_sample_overruns={SessionTotals?.EventSampleOverruns}"
             + $" session.latency_sample_overruns={SessionTotals?.LatencySampleOverruns}"
             + $" session.sample_overruns={SessionTotals?.SampleOverruns}"
-            + $" session.histogram.bucket_width_ms={0.1:F1}"
-            + $" session.histogram.upper_bound_ms={1000d:F1}");
+            + $" session.histogram.bucket_width_ms={SessionLatencyHistogram.BucketWidthMilliseconds:F1}"
+            + $" session.histogram.upper_bound_ms={SessionLatencyHistogram.UpperBoundMilliseconds:F1}");
         parts[1] = DistributionLogLine("segment", SessionLatencies.Segment);
         parts[2] = DistributionLogLine("compose", SessionLatencies.Compose);
         parts[3] = DistributionLogLine("publish", SessionLatencies.Publish);
