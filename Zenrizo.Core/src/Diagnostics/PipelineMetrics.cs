@@ -450,7 +450,7 @@ internal sealed class PipelineMetrics
             // fps even right after start.
             var snapshot = new MetricsSnapshot(
                 (counts[(int)EventKind.Published] + counts[(int)EventKind.PublishedPlaceholder]) / Window.TotalSeconds,
-                new(counts[3], counts[4], counts[5], counts[6], counts[8]),
+                new(counts[(int)EventKind.CaptureDrop], counts[(int)EventKind.SegmentDrop], counts[(int)EventKind.ComposeDrop], counts[(int)EventKind.PublishDrop], counts[(int)EventKind.BackgroundDrop]),
                 _latencies[0].Snapshot(), _latencies[1].Snapshot(),
                 _latencies[2].Snapshot(), _latencies[3].Snapshot(),
                 counts[(int)EventKind.SegmentationFailure], counts[(int)EventKind.BackgroundTransition],
@@ -466,7 +466,7 @@ internal sealed class PipelineMetrics
                 SessionTotals = new MetricsSessionTotals(
                     elapsed.TotalSeconds, _sessionCounts[(int)EventKind.CaptureArrival], _sessionCounts[(int)EventKind.Composed], _sessionCounts[(int)EventKind.Published],
                     _sessionCounts[(int)EventKind.PublishedPlaceholder],
-                    new(_sessionCounts[3], _sessionCounts[4], _sessionCounts[5], _sessionCounts[6], _sessionCounts[8]),
+                    new(_sessionCounts[(int)EventKind.CaptureDrop], _sessionCounts[(int)EventKind.SegmentDrop], _sessionCounts[(int)EventKind.ComposeDrop], _sessionCounts[(int)EventKind.PublishDrop], _sessionCounts[(int)EventKind.BackgroundDrop]),
                     Causes(_sessionCauses), _sessionCounts[(int)EventKind.SegmentationFailure],
                     _sessionCounts[(int)EventKind.CompositionFailure], _sessionCounts[(int)EventKind.BackgroundTransition])
                 { SessionId = _sessionId, ElapsedTicks = elapsed.Ticks, EventSampleOverruns = _overruns,
