@@ -448,7 +448,7 @@ internal sealed class PipelineMetrics
             TimeSpan elapsed = _time.GetElapsedTime(_sessionStarted, _sessionEnded ?? _time.GetTimestamp());
             // Rates divide the five-second window count by 5 s, e.g. 150 published frames give 30
             // fps even right after start.
-            var snapshot = new MetricsSnapshot(
+            return new MetricsSnapshot(
                 (counts[(int)EventKind.Published] + counts[(int)EventKind.PublishedPlaceholder]) / Window.TotalSeconds,
                 new(counts[(int)EventKind.CaptureDrop], counts[(int)EventKind.SegmentDrop], counts[(int)EventKind.ComposeDrop], counts[(int)EventKind.PublishDrop], counts[(int)EventKind.BackgroundDrop]),
                 _latencies[0].Snapshot(), _latencies[1].Snapshot(),
@@ -498,7 +498,6 @@ internal sealed class PipelineMetrics
                     _sourceIntervalSamples, _sourceAgeSamples,
                     _sourceIntervalSamples is 0 ? 0 : (double)_sourceIntervalTicks / _sourceIntervalSamples / TimeSpan.TicksPerMillisecond,
                     _sourceAgeSamples is 0 ? 0 : (double)_sourceAgeTicks / _sourceAgeSamples / TimeSpan.TicksPerMillisecond) };
-            return snapshot;
         }
     }
 
